@@ -1,0 +1,9 @@
+using System.Text.Json.Serialization;
+using Pellaren.EEW.CWAOpenData.Model;
+
+namespace Pellaren.EEW.CWAOpenData {
+	[JsonSourceGenerationOptions(Converters = [typeof(NonstandardDateTimeJsonConverter)])]
+	[JsonSerializable(typeof(CWAResult))]
+	internal sealed partial class SerializerContext : JsonSerializerContext {
+	}
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Drawing;
+using System.Globalization;
+using Pellaren.EEW.Map;
+using Pellaren.EEW.Wolfx.Model;
+using Pellaren.Common.Compat;
+
+namespace Pellaren.EEW.Wolfx.Map {
+	/// <summary>
+	/// 四川省地震局预警地图生成器。
+	/// </summary>
+	public sealed class SichuanEEWMapGenerator : IContextedGenerator<SichuanEEW, IMapGeneratorContext, MapElement> {
+		public MapElement Generate(SichuanEEW e, IMapGeneratorContext f, ref CultureInfo g) {
+			ThrowHelper.ThrowIfNull(e, nameof(e));
+			GroupElement r = [];
+
+			g = Local.Culture;
+			// Times are converted from local clock time to UTC before the wave circle uses them.
+			var origin = TimeZoneInfo.ConvertTimeToUtc(e.OriginTime, Local.TimeZone);
+			var rept = TimeZoneInfo.ConvertTimeToUtc(e.ReportTime, Local.TimeZone);
+			// A missing depth defaults to 10, so the wave circle always has a depth.
+			r.Elements.Add(new WaveCircleElement(new PointF(e.Longitude, e.Latitude), origin, e.Depth ?? 10) {
+				ReportTime = rept
+			});
+
+			var c = new OngoingGroupElement(1);
+			c.Elements.Add(new HypocenterElement(new PointF(e.Longitude, e.Latitude)));
+			r.Elements.Add(c);
+			return r;
+		}
+	}
+}

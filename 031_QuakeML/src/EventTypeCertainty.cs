@@ -1,0 +1,11 @@
+namespace QuakeML;
+
+[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlTypeAttribute(Namespace="http://quakeml.org/xmlns/bed/1.2")]
+public enum EventTypeCertainty
+{
+    known,
+
+    suspected,
+}

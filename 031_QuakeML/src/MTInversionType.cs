@@ -1,0 +1,15 @@
+namespace QuakeML;
+
+[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlTypeAttribute(Namespace="http://quakeml.org/xmlns/bed/1.2")]
+public enum MTInversionType
+{
+    general,
+
+    [System.Xml.Serialization.XmlEnumAttribute("zero trace")]
+    zerotrace,
+
+    [System.Xml.Serialization.XmlEnumAttribute("double couple")]
+    doublecouple,
+}

@@ -1,0 +1,21 @@
+namespace QuakeML;
+
+[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlTypeAttribute(Namespace="http://quakeml.org/xmlns/bed/1.2")]
+public enum OriginType
+{
+    hypocenter,
+
+    centroid,
+
+    amplitude,
+
+    macroseismic,
+
+    [System.Xml.Serialization.XmlEnumAttribute("rupture start")]
+    rupturestart,
+
+    [System.Xml.Serialization.XmlEnumAttribute("rupture end")]
+    ruptureend,
+}
