@@ -1,4 +1,6 @@
+using System;
 using System.Drawing;
+using Pellaren.EEW.Report;
 
 namespace Pellaren.EEW.Colors {
 	/// <summary>
@@ -20,6 +22,6 @@ namespace Pellaren.EEW.Colors {
 		/// </summary>
 		public static WrappedColorScheme WrappedInstance => s_wrappedInstance ??= new(Instance);
 		/// <inheritdoc/>
-		public IColor From(TagTypeKey type, object? value) => SrgbColor.FromColor(Color.Gray);
+		public IColor From(ReportViewModelPropertyType type, IConvertible value) => SrgbColor.FromColor(Color.Gray);
 	}
 }

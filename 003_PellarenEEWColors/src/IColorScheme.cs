@@ -1,4 +1,5 @@
 using Pellaren.EEW.Report;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -13,27 +14,27 @@ namespace Pellaren.EEW.Colors {
 		/// <param name="type">The type of the tag.</param>
 		/// <param name="value">The value of the tag.</param>
 		/// <returns>The color.</returns>
-		IColor From(TagTypeKey type, object? value);
+		IColor From(ReportViewModelPropertyType type, IConvertible value);
 		/// <summary>
 		/// Calculates the color from a collection of properties.
 		/// </summary>
 		/// <param name="props">The properties.</param>
 		/// <returns>The color.</returns>
 		/// <remarks>
-		/// Delegates to <see cref="From(TagTypeKey, object?)"/> by default.
+		/// Delegates to <see cref="From(ReportViewModelPropertyType, IConvertible)"/> by default.
 		/// </remarks>
-		public IColor From(IEnumerable<KeyValuePair<TagTypeKey, object?>> props) {
+		public IColor From(IEnumerable<(ReportViewModelPropertyType, IConvertible)> props) {
 			// Only the first property is used and the rest are ignored. An empty sequence yields
 			// the default key with a null value.
 			var first = props.FirstOrDefault();
-			return From(first.Key, first.Value);
+			return From(first.Item1, first.Item2);
 		}
 		/// <summary>
-		/// Severity goes through the tag path under SpecialTagTypeKeys.Severity. An implementation
-		/// must handle that key, or severity mapping falls to its generic handling.
+		/// Severity goes through the property path under the "Severity" type. An implementation
+		/// must handle that type, or severity mapping falls to its generic handling.
 		/// </summary>
 		IColor ISeverityColorMapping.From(float severity) {
-			return From(SpecialTagTypeKeys.Severity, severity);
+			return From("Severity", severity);
 		}
 	}
 
@@ -48,7 +49,7 @@ namespace Pellaren.EEW.Colors {
 		/// <param name="value">The value of the tag.</param>
 		/// <param name="color">The parent color scheme.</param>
 		/// <returns>The color.</returns>
-		IColor From(TagTypeKey type, object? value, IColor color);
+		IColor From(ReportViewModelPropertyType type, IConvertible value, IColor color);
 		/// <summary>
 		/// Calculates the color from a collection of properties.
 		/// </summary>
@@ -56,13 +57,13 @@ namespace Pellaren.EEW.Colors {
 		/// <param name="color">The parent color scheme.</param>
 		/// <returns>The color.</returns>
 		/// <remarks>
-		/// Delegates to <see cref="From(TagTypeKey, object?, IColor)"/> by default.
+		/// Delegates to <see cref="From(ReportViewModelPropertyType, IConvertible, IColor)"/> by default.
 		/// </remarks>
-		public IColor From(IEnumerable<KeyValuePair<TagTypeKey, object?>> props, IColor color) {
+		public IColor From(IEnumerable<(ReportViewModelPropertyType, IConvertible)> props, IColor color) {
 			// As in IColorScheme, only the first property counts. An empty sequence passes the
 			// default key and null.
 			var first = props.FirstOrDefault();
-			return From(first.Key, first.Value, color);
+			return From(first.Item1, first.Item2, color);
 		}
 	}
 
@@ -88,9 +89,9 @@ namespace Pellaren.EEW.Colors {
 		}
 
 		/// <inheritdoc/>
-		public IColor From(TagTypeKey type, object? value) => _mapping.From(_scheme.From(type, value));
+		public IColor From(ReportViewModelPropertyType type, IConvertible value) => _mapping.From(_scheme.From(type, value));
 
 		/// <inheritdoc/>
-		public IColor From(IEnumerable<KeyValuePair<TagTypeKey, object?>> props) => _mapping.From(_scheme.From(props));
+		public IColor From(IEnumerable<(ReportViewModelPropertyType, IConvertible)> props) => _mapping.From(_scheme.From(props));
 	}
 }

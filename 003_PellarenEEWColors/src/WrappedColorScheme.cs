@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using Pellaren.EEW.Report;
 
 namespace Pellaren.EEW.Colors {
 	/// <summary>
@@ -18,8 +20,8 @@ namespace Pellaren.EEW.Colors {
 			_parent = parent;
 		}
 		/// <inheritdoc/>
-		public IColor From(TagTypeKey type, object? value, IColor color) => _parent.From(type, value);
+		public IColor From(ReportViewModelPropertyType type, IConvertible value, IColor color) => _parent.From(type, value);
 		/// <inheritdoc/>
-		public IColor From(IEnumerable<KeyValuePair<TagTypeKey, object?>> props, IColor color) => _parent.From(props);
+		public IColor From(IEnumerable<(ReportViewModelPropertyType, IConvertible)> props, IColor color) => _parent.From(props);
 	}
 }

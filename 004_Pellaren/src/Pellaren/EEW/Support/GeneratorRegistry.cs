@@ -1,4 +1,3 @@
-using Pellaren.Common.Buffers;
 using Pellaren.Common.Compat;
 using System;
 using System.Collections.Generic;

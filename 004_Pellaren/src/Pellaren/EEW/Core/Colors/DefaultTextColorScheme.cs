@@ -30,7 +30,7 @@ namespace Pellaren.EEW.Core.Colors {
 		/// <param name="darkText">色彩明度足够时的返回值。</param>
 		/// <param name="threshold">文本的明度阈值。</param>
 		public DefaultTextColorScheme(System.Drawing.Color lightText, System.Drawing.Color darkText, float threshold = .5f) :
-			this(SrgbColor.FromColor(lightText), SrgbColor.FromColor(darkText), threshold) { }
+			this((IColor)SrgbColor.FromColor(lightText), (IColor)SrgbColor.FromColor(darkText), threshold) { }
 
 		/// <inheritdoc />
 		public IColor From(ReportViewModelPropertyType key, IConvertible value, IColor vertex) {
