@@ -14,7 +14,7 @@ namespace Pellaren.EEW.Map {
 		/// Converts a GeoJSON <see cref="Position"/> to a <see cref="PointF"/>.
 		/// </summary>
 		/// <param name="v">The position.</param>
-		public static PointF ToPoint(Position v) {
+		public static PointF ToPoint(this Position v) {
 			// X takes longitude and Y takes latitude, so (lon 139.7, lat 35.7) becomes (139.7,
 			// 35.7); doubles are narrowed to float precision.
 			return new PointF((float)v.Longitude, (float)v.Latitude);
@@ -40,7 +40,7 @@ namespace Pellaren.EEW.Map {
 		/// Converts a GeoJSON <see cref="Geometry"/> to a multi-line, represented using lines of <see cref="PointF"/>.
 		/// </summary>
 		/// <param name="v">The geometry.</param>
-		public static IEnumerable<IEnumerable<PointF>> ToMultiLine(Geometry v) {
+		public static IEnumerable<IEnumerable<PointF>> ToMultiLine(this Geometry v) {
 			// A null geometry yields an empty multi-line instead of throwing, unlike the
 			// LineString overload.
 			if (v == null) return [];
@@ -54,7 +54,7 @@ namespace Pellaren.EEW.Map {
 		/// Converts an array of GeoJSON <see cref="Position"/> to a polygon, represented using lines of <see cref="PointF"/>.
 		/// </summary>
 		/// <param name="v">The coordinates.</param>
-		public static IEnumerable<IEnumerable<PointF>> ToPolygon(Position[][] v) {
+		public static IEnumerable<IEnumerable<PointF>> ToPolygon(this Position[][] v) {
 			// Each ring keeps its order, so the first line is the outer ring as GeoJSON stores it.
 			return v.Select(ToLine);
 		}
@@ -62,7 +62,7 @@ namespace Pellaren.EEW.Map {
 		/// Converts a GeoJSON <see cref="Polygon"/> to a polygon, represented using lines of <see cref="PointF"/>.
 		/// </summary>
 		/// <param name="v">The geometry.</param>
-		public static IEnumerable<IEnumerable<PointF>> ToPolygon(Polygon v) {
+		public static IEnumerable<IEnumerable<PointF>> ToPolygon(this Polygon v) {
 			ThrowHelper.ThrowIfNull(v);
 			return ToPolygon(v.Coordinates);
 		}
@@ -70,7 +70,7 @@ namespace Pellaren.EEW.Map {
 		/// Converts a GeoJSON <see cref="Geometry"/> to a multi-polygon, represented using polygons, represented using lines of <see cref="PointF"/>.
 		/// </summary>
 		/// <param name="v">The geometry.</param>
-		public static IEnumerable<IEnumerable<IEnumerable<PointF>>> ToMultiPolygon(Geometry v) {
+		public static IEnumerable<IEnumerable<IEnumerable<PointF>>> ToMultiPolygon(this Geometry v) {
 			// Null gives an empty multi-polygon; any non-polygon geometry throws.
 			if (v == null) return [];
 			if (v is Polygon p) return [ToPolygon(p)];

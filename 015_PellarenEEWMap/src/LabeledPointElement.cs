@@ -8,7 +8,7 @@ namespace Pellaren.EEW.Map
     /// <summary>
     /// Represents a labeled point on a <see cref="MapRenderer"/>.
     /// </summary>
-    public record LabeledPointElement : MapElement
+    public class LabeledPointElement : MapElement
     {
         /// <summary>
         /// Location and text are fixed. The three colours and the area flag can be set later.

@@ -59,7 +59,7 @@ namespace Pellaren.EEW.Map {
 			SetColorInternal(ctx, values, mask);
 			return this;
 		}
-		private protected virtual void SetColorInternal(IMapGeneratorContext ctx, IEnumerable<(ReportViewModelPropertyType, IConvertible)> values, ColorMask mask) { }
+		private protected virtual void SetColorInternal(IMapGeneratorContext ctx, IEnumerable<(ReportViewModelPropertyType property, IConvertible value)> values, ColorMask mask) { }
 
 		/// <inheritdoc/>
 		public override string ToString() {

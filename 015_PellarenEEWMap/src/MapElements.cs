@@ -9,7 +9,7 @@ namespace Pellaren.EEW.Map {
 	/// <summary>
 	/// A group of map elements.
 	/// </summary>
-	public class GroupElement : MapElement, IEquatable<GroupElement> {
+	public class GroupElement : MapElement, IEquatable<GroupElement>, IEnumerable<MapElement> {
 		/// <summary>
 		/// The collection expression creates a List, and members are added through Elements.
 		/// Equality and hashing use the List's own Equals, which is reference identity, so equal
@@ -24,6 +24,13 @@ namespace Pellaren.EEW.Map {
 		/// The elements in the group.
 		/// </summary>
 		public ICollection<MapElement> Elements => elements;
+
+		/// <summary>
+		/// Adds to <see cref="Elements"/>, so a group can be written as a collection expression.
+		/// </summary>
+		public void Add(MapElement element) => elements.Add(element);
+		public IEnumerator<MapElement> GetEnumerator() => elements.GetEnumerator();
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
 
 		/// <inheritdoc/>
 		public override string ToString() {
@@ -144,9 +151,9 @@ namespace Pellaren.EEW.Map {
 		private readonly float blinkingPeriod;
 
 		/// <summary>
-		/// Prepares an ongoing group.
+		/// Prepares an ongoing group; the period defaults to 1, which hypocentres blink with.
 		/// </summary>
-		public OngoingGroupElement(float value) {
+		public OngoingGroupElement(float value = 1) {
 			blinkingPeriod = value;
 		}
 

@@ -8,7 +8,7 @@ namespace Pellaren.EEW.Map
     /// <summary>
     /// Represents multiple lines on a <see cref="MapRenderer"/>.
     /// </summary>
-    public record MultiLineElement : MapElement
+    public class MultiLineElement : MapElement
     {
         /// <summary>
         /// Stored as given without copying. Later changes to the source collection show in Lines,

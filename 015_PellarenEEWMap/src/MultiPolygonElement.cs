@@ -6,10 +6,9 @@ namespace Pellaren.EEW.Map {
 	using Color = System.Drawing.Color;
 
 	/// <summary>
-	/// Record equality compares Polygons by the sequence's own Equals, so equal outlines held in
-	/// separate sequences may not compare equal.
+	/// Equality is MapElement's, on MaxScale alone: the polygons and colours take no part.
 	/// </summary>
-	public record MultiPolygonElement : MapElement, IEquatable<MultiPolygonElement> {
+	public class MultiPolygonElement : MapElement {
 		readonly IEnumerable<IEnumerable<IEnumerable<PointF>>> at;
 		public MultiPolygonElement(IEnumerable<IEnumerable<IEnumerable<PointF>>> v) {
 			// Kept as given, not copied.

@@ -8,7 +8,7 @@ namespace Pellaren.EEW.Map
     /// <summary>
     /// Represents a point on a <see cref="MapRenderer"/>.
     /// </summary>
-    public record PointElement : MapElement
+    public class PointElement : MapElement
     {
         /// <summary>
         /// Location is fixed, while fill colour and size can be changed. All three take part in

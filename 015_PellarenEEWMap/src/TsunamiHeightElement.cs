@@ -8,7 +8,7 @@ namespace Pellaren.EEW.Map
     /// <summary>
     /// Represents an element indicating the tsunami height at a specific location on a <see cref="MapRenderer"/>.
     /// </summary>
-    public record TsunamiHeightElement : MapElement
+    public class TsunamiHeightElement : MapElement
     {
         /// <summary>
         /// Location and height are fixed at construction. Colours and the three flags can be

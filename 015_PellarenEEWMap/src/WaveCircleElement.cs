@@ -8,7 +8,7 @@ namespace Pellaren.EEW.Map
     /// <summary>
     /// Represents an element of circles indicating the estimated earthquake rupture area or wave (P-wave or S-wave) propagation at a specific location on a <see cref="MapRenderer"/>.
     /// </summary>
-    public record WaveCircleElement : MapElement
+    public class WaveCircleElement : MapElement
     {
         /// <summary>
         /// The wave is defined only by the hypocenter, origin time and depth. No colour is stored

@@ -30,9 +30,11 @@ namespace Pellaren.EEW.Report {
 	}
 
 	/// <summary>
-	/// How closely a report's location is named. The namers give it as a number; 3 names a region.
+	/// How closely a report's location is named; higher is closer. The namers give it as a
+	/// number, 3 naming a region.
 	/// </summary>
 	public enum LocationSpecificity {
 		Region = 3,
+		Locality = 4,
 	}
 }

@@ -9,7 +9,7 @@ namespace Pellaren.EEW.TTS {
 		public string Title { get; } = title;
 		public string Text { get; } = text;
 		/// <summary>
-		/// Higher values are spoken first.
+		/// Lower values are spoken first; the engine adds the priority offset of the entry's language.
 		/// </summary>
 		public int Priority { get; set; } = priority;
 		public string Sound { get; } = sound;

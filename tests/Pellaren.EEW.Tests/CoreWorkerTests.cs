@@ -1,0 +1,99 @@
+using System.Globalization;
+using Pellaren.Common;
+using Pellaren.EEW.Core;
+using Pellaren.EEW.Report;
+using Pellaren.EEW.TTS;
+using Xunit;
+
+namespace Pellaren.EEW.Tests;
+
+internal sealed class RecordingTTSWorker : ITTSWorker {
+	public List<TTSEntry> Entries { get; } = [];
+	public void PushEntry(TTSEntry entry) {
+		lock (Entries) Entries.Add(entry);
+	}
+}
+
+public class CoreWorkerTests {
+	/// <summary>
+	/// A worker that sends the models it is given, then fails or waits to be cancelled.
+	/// </summary>
+	private sealed class ScriptedWorker(Exception? failure, params object[] models) : ISourceWorker {
+		public readonly TaskCompletionSource Cancelled = new();
+		public string GetName(ref CultureInfo? culture) => "scripted";
+		public event Handler<object>? Received;
+		public event Handler<Heartbeat>? Heartbeat;
+		public event Handler<Exception>? ErrorEmitted;
+
+		public async Task RunAsync(CancellationToken cancellationToken) {
+			Heartbeat?.Invoke(this, EEW.Heartbeat.Instance);
+			foreach (var model in models) Received?.Invoke(this, model);
+			ErrorEmitted?.Invoke(this, new IOException("dropped"));
+			if (failure != null) throw failure;
+			try {
+				await Task.Delay(Timeout.Infinite, cancellationToken);
+			}
+			finally {
+				Cancelled.TrySetResult();
+			}
+		}
+	}
+
+	private sealed record Quake(string Name);
+	private sealed class QuakeGenerator : IContextedGenerator<Quake, IRVMGeneratorContext, ReportViewModel> {
+		public ReportViewModel Generate(Quake value, IRVMGeneratorContext context, ref CultureInfo culture) {
+			culture = CultureInfo.GetCultureInfo("en");
+			return new() { Title = value.Name };
+		}
+	}
+
+	private static async Task<T> Within<T>(Task<T> task) => await task.WaitAsync(TimeSpan.FromSeconds(10));
+
+	[Fact]
+	public async Task AFailingWorkerShowsInItsStatusAndAsAReport() {
+		using var engine = new CoreWorker(new RecordingTTSWorker());
+		var failure = new InvalidOperationException("feed broke");
+		var worker = new ScriptedWorker(failure);
+		var reported = new TaskCompletionSource<ReportViewModel>();
+		engine.Reported += (_, vm) => reported.TrySetResult(vm);
+		engine.AddWorker(worker);
+		using var cts = new CancellationTokenSource();
+		_ = engine.RunAsync(cts.Token);
+
+		var report = await Within(reported.Task);
+		cts.Cancel();
+
+		Assert.Equal("feed broke", report.Title);
+		Assert.Equal("scripted", report.Source);
+		Assert.Equal(new WorkerUnitKey(worker, failure), Assert.Single(report.UnitKeys));
+		var status = engine.Status[worker];
+		Assert.Same(failure, status.FatalException);
+		Assert.IsType<IOException>(Assert.Single(status.Exceptions));
+		Assert.False(status.IsConnected);
+	}
+
+	[Fact]
+	public async Task ModelsWithAGeneratorAreReportedOthersAreSkippedAndStopWorkerStops() {
+		using var engine = new CoreWorker(new RecordingTTSWorker());
+		engine.RegisterViewModelGenerator(new QuakeGenerator());
+		var worker = new ScriptedWorker(null, "no generator for a string", new Quake("Test quake"));
+		var reports = new List<ReportViewModel>();
+		engine.Reported += (_, vm) => reports.Add(vm);
+		engine.AddWorker(worker);
+		using var cts = new CancellationTokenSource();
+		_ = engine.RunAsync(cts.Token);
+		while (!engine.Status[worker].IsWorking || reports.Count == 0) await Task.Delay(10);
+
+		engine.StopWorker(worker, false);
+		await worker.Cancelled.Task.WaitAsync(TimeSpan.FromSeconds(10));
+		while (engine.Status[worker].IsWorking) await Task.Delay(10);
+		cts.Cancel();
+
+		var report = Assert.Single(reports);
+		Assert.Equal("Test quake", report.Title);
+		Assert.Equal(new Quake("Test quake"), report.Model);
+		Assert.Equal("en", report.Culture.Name);
+		Assert.NotEqual(default, report.UtcIssueTime);
+		Assert.Null(engine.Status[worker].FatalException);
+	}
+}
