@@ -47,6 +47,10 @@ public class CoreWorkerTests {
 		}
 	}
 
+	private sealed class QuakeSpeaker : IContextedGenerator<Quake, ITTSMessageGeneratorContext, TTSEntry> {
+		public TTSEntry Generate(Quake value, ITTSMessageGeneratorContext context, ref CultureInfo culture) => new(culture, value.Name, value.Name, 0, "eq");
+	}
+
 	private static async Task<T> Within<T>(Task<T> task) => await task.WaitAsync(TimeSpan.FromSeconds(10));
 
 	[Fact]
@@ -95,5 +99,21 @@ public class CoreWorkerTests {
 		Assert.Equal("en", report.Culture.Name);
 		Assert.NotEqual(default, report.UtcIssueTime);
 		Assert.Null(engine.Status[worker].FatalException);
+	}
+
+	[Fact]
+	public async Task EachLanguageIsSpokenOnceWithItsPriorityOffset() {
+		var tts = new RecordingTTSWorker();
+		using var engine = new CoreWorker(tts) { IgnoreLanguageVariant = true };
+		engine.RegisterTTSMessageGenerator(new QuakeSpeaker());
+		engine.SetTTSCultures(new[] { "en-US", "en-GB", "de-DE", "fr-FR" }.Select((c, i) => new TTSCultureConfig(CultureInfo.GetCultureInfo(c)) { PriorityOffset = i }));
+		engine.SetIdenticalCultures([("de", "en")]);
+		engine.AddWorker(new ScriptedWorker(null, new Quake("Test quake")));
+		using var cts = new CancellationTokenSource();
+		_ = engine.RunAsync(cts.Token);
+		for (var i = 0; i < 500 && tts.Entries.Count < 2; i++) await Task.Delay(10);
+		cts.Cancel();
+
+		Assert.Equal([("en-US", 0), ("fr-FR", 3)], tts.Entries.Select(e => (e.Culture.Name, e.Priority)));
 	}
 }

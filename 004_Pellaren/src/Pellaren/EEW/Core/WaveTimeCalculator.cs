@@ -32,9 +32,10 @@ namespace Pellaren.EEW.Core {
 			var xf = depth / 10f;
 			var yf = MathF.Sqrt(angle) * 8f;
 			if (xf < 0f || yf < 0f || xf > 75f || yf > 96f) return float.NaN;
-			var x = (int)xf;
+			// The last row and column are reached with a full weight on them from the one before.
+			var x = Math.Min((int)xf, 74);
 			var x1 = x + 1;
-			var y = (int)yf;
+			var y = Math.Min((int)yf, 95);
 			var y1 = y + 1;
 			var t00 = table[x][y];
 			var t01 = table[x][y1];
