@@ -12,7 +12,7 @@ namespace Pellaren.EEW.CWAOpenData.Map {
 	/// present. Culture is always Local.Culture.
 	/// </summary>
 	public sealed class CWAEarthquakeMapGenerator : IContextedGenerator<Earthquake, IMapGeneratorContext, MapElement> {
-		public MapElement Generate(Earthquake e, IMapGeneratorContext ctx, out System.Globalization.CultureInfo culture) {
+		public MapElement Generate(Earthquake e, IMapGeneratorContext ctx, ref System.Globalization.CultureInfo culture) {
 			ThrowHelper.ThrowIfNull(e, nameof(e));
 			ctx ??= EmptyMapGeneratorContext.Instance;
 			var group = new GroupElement();

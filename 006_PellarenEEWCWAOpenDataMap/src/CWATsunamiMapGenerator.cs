@@ -13,7 +13,7 @@ namespace Pellaren.EEW.CWAOpenData.Map {
 	/// Builds warned-area outlines, then tide station wave heights, then the epicentre.
 	/// </summary>
 	public sealed class CWATsunamiMapGenerator : IContextedGenerator<Tsunami, IMapGeneratorContext, MapElement> {
-		public MapElement Generate(Tsunami e, IMapGeneratorContext ctx, out System.Globalization.CultureInfo culture) {
+		public MapElement Generate(Tsunami e, IMapGeneratorContext ctx, ref System.Globalization.CultureInfo culture) {
 			ThrowHelper.ThrowIfNull(e, nameof(e));
 			ctx ??= EmptyMapGeneratorContext.Instance;
 			var group = new GroupElement();

@@ -10,6 +10,7 @@ namespace Pellaren.EEW.GeoNet;
 [JsonSourceGenerationOptions(
 	Converters = [
 		typeof(PositionConverter),
-	]
+	],
+	AllowOutOfOrderMetadataProperties = true
 )]
 internal sealed partial class SerializerContext : JsonSerializerContext;

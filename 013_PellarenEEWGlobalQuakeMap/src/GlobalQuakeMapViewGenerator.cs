@@ -10,7 +10,7 @@ namespace Pellaren.EEW.GlobalQuake.Map {
 	public sealed class GlobalQuakeMapViewGenerator :
 		IContextedGenerator<GlobalQuakeReport, IMapGeneratorContext, MapElement> {
 		/// <inheritdoc/>
-		public MapElement Generate(GlobalQuakeReport e, IMapGeneratorContext ctx, out CultureInfo locale) {
+		public MapElement Generate(GlobalQuakeReport e, IMapGeneratorContext ctx, ref CultureInfo locale) {
 			ArgumentNullException.ThrowIfNull(e);
 			var result = new GroupElement();
 			locale = CultureInfo.InvariantCulture;

@@ -10,7 +10,8 @@ namespace Pellaren.EEW.NOAA.Map;
 [JsonSourceGenerationOptions(
     Converters = [
         typeof(PositionConverter),
-    ]
+    ],
+    AllowOutOfOrderMetadataProperties = true
 )]
 internal sealed partial class SerializerContext : JsonSerializerContext
 {

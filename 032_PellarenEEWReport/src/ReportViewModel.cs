@@ -4,7 +4,7 @@ using System.Globalization;
 namespace Pellaren.EEW.Report {
 	/// <summary>
 	/// One report as shown: what a generator makes from a source's model. The engine sets Model,
-	/// Culture, UtcIssueTime and IsExcludedFromHistory; the rest comes from the generator.
+	/// Culture and UtcIssueTime; the rest comes from the generator.
 	/// </summary>
 	public class ReportViewModel {
 		public string? Title { get; set; }

@@ -34,9 +34,9 @@ public class NowQuakeCENCIntTests {
 
 		var report = await reported.Task.WaitAsync(TimeSpan.FromSeconds(20));
 		for (var i = 0; i < 500 && tts.Entries.Count == 0; i++) await Task.Delay(10);
+		Assert.True(engine.Status[worker].IsConnected);
 		cts.Cancel();
 
-		Assert.True(engine.Status[worker].IsConnected);
 		Assert.Equal("Earthquake Report", report.Title);
 		Assert.Equal("China Earthquake Networks Center", report.Source);
 		Assert.Equal(new DateTimeOffset(2026, 12, 1, 11, 0, 0, TimeSpan.FromHours(8)), report.Time);

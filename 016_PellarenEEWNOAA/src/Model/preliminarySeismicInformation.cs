@@ -18,9 +18,9 @@ public class preliminarySeismicInformation {
     
     private depth depthField;
     
-    private decimal latField;
+    private double latField;
     
-    private decimal longField;
+    private double longField;
     
     private string[] locationNameField;
     
@@ -94,7 +94,7 @@ public class preliminarySeismicInformation {
     /// missing element leaves the value at 0, which cannot be told apart from the equator.
     /// </summary>
     [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.w3.org/2003/01/geo/wgs84_pos#")]
-    public decimal lat {
+    public double lat {
         get {
             return this.latField;
         }
@@ -108,7 +108,7 @@ public class preliminarySeismicInformation {
     /// indistinguishable from the prime meridian.
     /// </summary>
     [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.w3.org/2003/01/geo/wgs84_pos#")]
-    public decimal @long {
+    public double @long {
         get {
             return this.longField;
         }

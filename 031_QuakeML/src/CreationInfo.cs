@@ -1,0 +1,8 @@
+namespace QuakeML;
+
+[System.SerializableAttribute()]
+[System.Xml.Serialization.XmlTypeAttribute(Namespace="http://quakeml.org/xmlns/bed/1.2")]
+public partial class CreationInfo
+{
+    public string agencyID { get; set; }
+}

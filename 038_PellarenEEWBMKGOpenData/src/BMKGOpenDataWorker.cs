@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics.CodeAnalysis;
+using System.Globalization;
+using System.Linq;
+using System.Net.Http;
+using System.Text.Json;
+using System.Threading;
+using System.Threading.Tasks;
+using Pellaren.Common;
+
+namespace Pellaren.EEW.BMKGOpenData;
+
+/// <summary>
+/// Polls BMKG's latest earthquake (autogempa.json) and the lists set by <see cref="SetDataUris"/>
+/// (gempaterkini.json, gempadirasakan.json), and raises each earthquake not seen in the previous
+/// poll, oldest first.
+/// </summary>
+public class BMKGOpenDataWorker : ISourceWorker {
+	public static readonly TimeSpan PollInterval = TimeSpan.FromMinutes(1);
+
+	private readonly Uri _uri;
+	private IReadOnlyList<Uri> _dataUris = [];
+	private HashSet<BMKGEarthquake> _seen = [];
+
+	public BMKGOpenDataWorker(Uri uri) {
+		_uri = uri;
+	}
+
+	/// <summary>
+	/// The lists polled besides the latest earthquake; may be empty.
+	/// </summary>
+	public void SetDataUris(List<Uri> uris) => _dataUris = [.. uris];
+
+	public string GetName([NotNull] ref CultureInfo? engineCulture) => SharedResources.SourceName(ref engineCulture);
+
+	public event Handler<object>? Received;
+	public event Handler<Heartbeat>? Heartbeat;
+	public event Handler<Exception>? ErrorEmitted;
+
+	public async Task RunAsync(CancellationToken cancellationToken) {
+		using var client = new HttpClient();
+		client.DefaultRequestHeaders.UserAgent.ParseAdd(SharedSettings.UserAgent);
+		while (!cancellationToken.IsCancellationRequested) {
+			try {
+				var earthquakes = new HashSet<BMKGEarthquake>();
+				foreach (var uri in _dataUris.Prepend(_uri)) {
+					using var stream = await client.GetStreamAsync(uri, cancellationToken).ConfigureAwait(false);
+					var feed = await JsonSerializer.DeserializeAsync(stream, SerializerContext.Default.BMKGFeed, cancellationToken).ConfigureAwait(false)
+						?? throw new JsonException("Null feed.");
+					earthquakes.UnionWith(feed.Body.Earthquakes);
+				}
+				Heartbeat?.Invoke(this, EEW.Heartbeat.Instance);
+				foreach (var earthquake in earthquakes.Except(_seen).OrderBy(e => e.DateTime))
+					Received?.Invoke(this, earthquake);
+				_seen = earthquakes;
+			}
+			catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested) {
+				return;
+			}
+			catch (Exception e) when (e is HttpRequestException or JsonException or System.IO.IOException or TaskCanceledException) {
+				ErrorEmitted?.Invoke(this, e);
+			}
+			try {
+				await Task.Delay(PollInterval, cancellationToken).ConfigureAwait(false);
+			}
+			catch (OperationCanceledException) {
+				return;
+			}
+		}
+	}
+}
