@@ -21,7 +21,7 @@ namespace Pellaren.EEW.CWAOpenData;
 /// gives no valid time is given one <c>expiryMinutes</c> after its issue time, or after its
 /// origin time when it gives no issue time; until then it is current.
 /// </summary>
-public class CWAReportWorker<T> : ISourceWorker where T : CWAReport {
+public class CWAReportWorker<T> : HttpPollingWorker, ISourceWorker where T : CWAReport {
 	public static readonly TimeSpan PollInterval = TimeSpan.FromMinutes(1);
 
 	private readonly Uri _uri;
@@ -30,7 +30,7 @@ public class CWAReportWorker<T> : ISourceWorker where T : CWAReport {
 	private readonly TimeSpan _window;
 	private HashSet<string> _seen = [];
 
-	public CWAReportWorker(Uri uri, string bearerToken, int expiryMinutes, int windowMinutes) {
+	public CWAReportWorker(Uri uri, string bearerToken, int expiryMinutes, int windowMinutes) : base(PollInterval) {
 		_uri = uri;
 		_bearerToken = bearerToken;
 		_expiry = TimeSpan.FromMinutes(expiryMinutes);
@@ -43,42 +43,31 @@ public class CWAReportWorker<T> : ISourceWorker where T : CWAReport {
 	public event Handler<Heartbeat>? Heartbeat;
 	public event Handler<Exception>? ErrorEmitted;
 
-	public async Task RunAsync(CancellationToken cancellationToken) {
-		using var client = new HttpClient();
-		client.DefaultRequestHeaders.UserAgent.ParseAdd(SharedSettings.UserAgent);
+	protected override HttpClient CreateClient() {
+		var client = base.CreateClient();
 		client.DefaultRequestHeaders.TryAddWithoutValidation("Authorization", _bearerToken);
-		while (!cancellationToken.IsCancellationRequested) {
-			try {
-				var from = (DateTimeOffset.UtcNow - _window).ToOffset(Local.TimeZoneOffset).ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
-				using var stream = await client.GetStreamAsync(new Uri(_uri, "?timeFrom=" + from), cancellationToken).ConfigureAwait(false);
-				var result = await JsonSerializer.DeserializeAsync(stream, SerializerContext.Default.CWAResult, cancellationToken).ConfigureAwait(false)
-					?? throw new JsonException("Null result.");
-				if (result.Success != "true") throw new InvalidDataException("Unsuccessful response.");
-				Heartbeat?.Invoke(this, EEW.Heartbeat.Instance);
-				IEnumerable<CWAReport> reports = [.. result.Records.Earthquakes ?? [], .. result.Records.Tsunami ?? []];
-				var seen = new HashSet<string>();
-				foreach (var report in reports.OfType<T>().OrderBy(TimeOf)) {
-					// A report is known by its whole text, so a corrected report counts as new.
-					var key = JsonSerializer.Serialize(report, SerializerContext.Default.GetTypeInfo(typeof(T))!);
-					if (!seen.Add(key) || _seen.Contains(key)) continue;
-					Received?.Invoke(this, report.ValidTime is null ? report with { ValidTime = new(TimeOf(report) + _expiry) } : report);
-				}
-				_seen = seen;
-			}
-			catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested) {
-				return;
-			}
-			catch (Exception e) {
-				ErrorEmitted?.Invoke(this, e);
-			}
-			try {
-				await Task.Delay(PollInterval, cancellationToken).ConfigureAwait(false);
-			}
-			catch (OperationCanceledException) {
-				return;
-			}
-		}
+		return client;
 	}
+
+	protected override async Task PollAsync(HttpClient client, CancellationToken cancellationToken) {
+		var from = (DateTimeOffset.UtcNow - _window).ToOffset(Local.TimeZoneOffset).ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
+		using var stream = await client.GetStreamAsync(new Uri(_uri, "?timeFrom=" + from), cancellationToken).ConfigureAwait(false);
+		var result = await JsonSerializer.DeserializeAsync(stream, SerializerContext.Default.CWAResult, cancellationToken).ConfigureAwait(false)
+			?? throw new JsonException("Null result.");
+		if (result.Success != "true") throw new InvalidDataException("Unsuccessful response.");
+		IEnumerable<CWAReport> reports = [.. result.Records.Earthquakes ?? [], .. result.Records.Tsunami ?? []];
+		var seen = new HashSet<string>();
+		foreach (var report in reports.OfType<T>().OrderBy(TimeOf)) {
+			// A report is known by its whole text, so a corrected report counts as new.
+			var key = JsonSerializer.Serialize(report, SerializerContext.Default.GetTypeInfo(typeof(T))!);
+			if (!seen.Add(key) || _seen.Contains(key)) continue;
+			Received?.Invoke(this, report.ValidTime is null ? report with { ValidTime = new(TimeOf(report) + _expiry) } : report);
+		}
+		_seen = seen;
+	}
+
+	protected override void OnHeartbeat() => Heartbeat?.Invoke(this, EEW.Heartbeat.Instance);
+	protected override void OnError(Exception e) => ErrorEmitted?.Invoke(this, e);
 
 	private static DateTimeOffset TimeOf(CWAReport report) => report.IssueTime != default ? report.IssueTime : report switch {
 		Earthquake e => e.EarthquakeInfo.OriginTime,

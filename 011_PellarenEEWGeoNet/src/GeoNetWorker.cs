@@ -21,7 +21,7 @@ namespace Pellaren.EEW.GeoNet {
 	/// raised yet and its processed strong-motion data. The history and strong-motion addresses
 	/// end in a placeholder segment ("index") that the quake's publicID replaces.
 	/// </summary>
-	public class GeoNetWorker : ISourceWorker {
+	public class GeoNetWorker : HttpPollingWorker, ISourceWorker {
 		public static readonly TimeSpan PollInterval = TimeSpan.FromMinutes(1);
 
 		private sealed class SeenQuake(GeoNetQuake quake) {
@@ -33,14 +33,12 @@ namespace Pellaren.EEW.GeoNet {
 		private readonly Uri _quake;
 		private readonly Uri _history;
 		private readonly Uri _strong;
-		private readonly HttpClient _client = new();
 		private readonly Dictionary<string, SeenQuake> _seen = [];
 
-		public GeoNetWorker(Uri quake, Uri history, Uri strong) {
+		public GeoNetWorker(Uri quake, Uri history, Uri strong) : base(PollInterval) {
 			_quake = quake;
 			_history = history;
 			_strong = strong;
-			_client.DefaultRequestHeaders.UserAgent.ParseAdd(SharedSettings.UserAgent);
 		}
 
 		/// <summary>
@@ -57,29 +55,11 @@ namespace Pellaren.EEW.GeoNet {
 		public event Handler<Heartbeat>? Heartbeat;
 		public event Handler<Exception>? ErrorEmitted;
 
-		public async Task RunAsync(CancellationToken cancellationToken) {
-			while (true) {
-				try {
-					await PollAsync(cancellationToken).ConfigureAwait(false);
-					Heartbeat?.Invoke(this, EEW.Heartbeat.Instance);
-				}
-				catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested) {
-					return;
-				}
-				catch (Exception e) {
-					ErrorEmitted?.Invoke(this, e);
-				}
-				try {
-					await Task.Delay(PollInterval, cancellationToken).ConfigureAwait(false);
-				}
-				catch (OperationCanceledException) {
-					return;
-				}
-			}
-		}
+		protected override void OnHeartbeat() => Heartbeat?.Invoke(this, EEW.Heartbeat.Instance);
+		protected override void OnError(Exception e) => ErrorEmitted?.Invoke(this, e);
 
-		private async Task PollAsync(CancellationToken cancellationToken) {
-			var list = await GetAsync(new Uri(_quake, string.Create(CultureInfo.InvariantCulture, $"?MMI={MinimumMMI}")), SerializerContext.Default.FeatureCollectionGeoNetQuake, cancellationToken).ConfigureAwait(false)
+		protected override async Task PollAsync(HttpClient client, CancellationToken cancellationToken) {
+			var list = await GetAsync(client, new Uri(_quake, string.Create(CultureInfo.InvariantCulture, $"?MMI={MinimumMMI}")), SerializerContext.Default.FeatureCollectionGeoNetQuake, cancellationToken).ConfigureAwait(false)
 				?? throw new HttpRequestException("The quake list is missing.", null, HttpStatusCode.NotFound);
 			foreach (var feature in list.Features.OrderBy(f => f.Properties.Time)) {
 				var quake = feature.Properties;
@@ -93,7 +73,7 @@ namespace Pellaren.EEW.GeoNet {
 				Received?.Invoke(this, feature);
 
 				if (DoGetFullHistory) {
-					var history = await GetAsync(new Uri(_history, quake.PublicID), SerializerContext.Default.FeatureCollectionGeoNetQuakeHistory, cancellationToken).ConfigureAwait(false);
+					var history = await GetAsync(client, new Uri(_history, quake.PublicID), SerializerContext.Default.FeatureCollectionGeoNetQuakeHistory, cancellationToken).ConfigureAwait(false);
 					foreach (var entry in history?.Features.OrderBy(f => f.Properties.ModificationTime) ?? Enumerable.Empty<Feature<GeoNetQuakeHistory>>()) {
 						if (entry.Properties.ModificationTime <= seen.LastModificationTime) continue;
 						seen.LastModificationTime = entry.Properties.ModificationTime;
@@ -101,7 +81,7 @@ namespace Pellaren.EEW.GeoNet {
 					}
 				}
 				if (DoGetStrongMotionInfo) {
-					var strong = await GetAsync(new Uri(_strong, quake.PublicID), SerializerContext.Default.GeoNetStrong, cancellationToken).ConfigureAwait(false);
+					var strong = await GetAsync(client, new Uri(_strong, quake.PublicID), SerializerContext.Default.GeoNetStrong, cancellationToken).ConfigureAwait(false);
 					if (strong != null && strong.Metadata != seen.Strong) {
 						seen.Strong = strong.Metadata;
 						Received?.Invoke(this, strong);
@@ -117,8 +97,8 @@ namespace Pellaren.EEW.GeoNet {
 		/// Null when GeoNet has nothing at the address (404), as for a quake without location
 		/// history or strong-motion data.
 		/// </summary>
-		private async Task<T?> GetAsync<T>(Uri uri, JsonTypeInfo<T> typeInfo, CancellationToken cancellationToken) where T : class {
-			using var response = await _client.GetAsync(uri, cancellationToken).ConfigureAwait(false);
+		private static async Task<T?> GetAsync<T>(HttpClient client, Uri uri, JsonTypeInfo<T> typeInfo, CancellationToken cancellationToken) where T : class {
+			using var response = await client.GetAsync(uri, cancellationToken).ConfigureAwait(false);
 			if (response.StatusCode == HttpStatusCode.NotFound) return null;
 			response.EnsureSuccessStatusCode();
 			using var stream = await response.Content.ReadAsStreamAsync(cancellationToken).ConfigureAwait(false);

@@ -23,7 +23,7 @@ namespace Pellaren.EEW.NOAA;
 /// recent events (the relative address on the base address), whose bulletin links are relative
 /// to the base, and raises those of this centre.
 /// </summary>
-public class NOAAAtomWorker : ISourceWorker {
+public class NOAAAtomWorker : HttpPollingWorker, ISourceWorker {
 	public static readonly TimeSpan PollInterval = TimeSpan.FromMinutes(1);
 	private static readonly XNamespace s_atom = "http://www.w3.org/2005/Atom";
 	private static readonly XmlSerializer s_serializer = new(typeof(tsunamiEvent));
@@ -35,7 +35,7 @@ public class NOAAAtomWorker : ISourceWorker {
 	private bool _getHistory;
 	private readonly HashSet<Uri> _seen = [];
 
-	public NOAAAtomWorker(Uri feedUri, Uri baseUri, Uri eventListUri, string centerId, bool getHistory) {
+	public NOAAAtomWorker(Uri feedUri, Uri baseUri, Uri eventListUri, string centerId, bool getHistory) : base(PollInterval) {
 		_feedUri = feedUri;
 		_baseUri = baseUri;
 		_eventListUri = new Uri(baseUri, eventListUri);
@@ -49,33 +49,17 @@ public class NOAAAtomWorker : ISourceWorker {
 	public event Handler<Heartbeat>? Heartbeat;
 	public event Handler<Exception>? ErrorEmitted;
 
-	public async Task RunAsync(CancellationToken cancellationToken) {
-		using var client = new HttpClient();
-		client.DefaultRequestHeaders.UserAgent.ParseAdd(SharedSettings.UserAgent);
-		while (true) {
-			try {
-				// The event list is read once; a failure is reported and not retried.
-				if (_getHistory) {
-					_getHistory = false;
-					await ReadEventListAsync(client, cancellationToken).ConfigureAwait(false);
-				}
-				await ReadFeedAsync(client, cancellationToken).ConfigureAwait(false);
-				Heartbeat?.Invoke(this, EEW.Heartbeat.Instance);
-			}
-			catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested) {
-				return;
-			}
-			catch (Exception e) {
-				ErrorEmitted?.Invoke(this, e);
-			}
-			try {
-				await Task.Delay(PollInterval, cancellationToken).ConfigureAwait(false);
-			}
-			catch (OperationCanceledException) {
-				return;
-			}
+	protected override async Task PollAsync(HttpClient client, CancellationToken cancellationToken) {
+		// The event list is read once; a failure is reported and not retried.
+		if (_getHistory) {
+			_getHistory = false;
+			await ReadEventListAsync(client, cancellationToken).ConfigureAwait(false);
 		}
+		await ReadFeedAsync(client, cancellationToken).ConfigureAwait(false);
 	}
+
+	protected override void OnHeartbeat() => Heartbeat?.Invoke(this, EEW.Heartbeat.Instance);
+	protected override void OnError(Exception e) => ErrorEmitted?.Invoke(this, e);
 
 	private async Task ReadFeedAsync(HttpClient client, CancellationToken cancellationToken) {
 		var feed = XDocument.Parse(await client.GetStringAsync(_feedUri, cancellationToken).ConfigureAwait(false));

@@ -18,7 +18,7 @@ namespace Pellaren.EEW.USGS;
 /// <see cref="SetFeedRelativeUri(Uri)"/>, once a minute and at once when the feed changes. Each
 /// poll raises what was not raised in the poll before.
 /// </summary>
-public abstract class USGSWorker : ISourceWorker {
+public abstract class USGSWorker : HttpPollingWorker, ISourceWorker {
 	public static readonly TimeSpan PollInterval = TimeSpan.FromMinutes(1);
 
 	private static readonly XmlSerializer s_quakeMLSerializer = new(typeof(Quakeml));
@@ -29,7 +29,7 @@ public abstract class USGSWorker : ISourceWorker {
 	private readonly HashSet<string> _known = [];
 	private readonly HashSet<string> _listed = [];
 
-	protected USGSWorker(Uri baseUri) {
+	protected USGSWorker(Uri baseUri) : base(PollInterval) {
 		_baseUri = _feedUri = baseUri;
 	}
 
@@ -57,34 +57,19 @@ public abstract class USGSWorker : ISourceWorker {
 	public event Handler<Heartbeat>? Heartbeat;
 	public event Handler<Exception>? ErrorEmitted;
 
-	public async Task RunAsync(CancellationToken cancellationToken) {
-		using var client = new HttpClient();
-		client.DefaultRequestHeaders.UserAgent.ParseAdd(SharedSettings.UserAgent);
-		while (!cancellationToken.IsCancellationRequested) {
-			// This poll reads the feed as it is set now, so a change made before it needs no
-			// further poll.
-			_feedChanged.Wait(0);
-			try {
-				await PollAsync(client, _feedUri, cancellationToken).ConfigureAwait(false);
-				// What left the feed is forgotten.
-				_known.IntersectWith(_listed);
-				Heartbeat?.Invoke(this, EEW.Heartbeat.Instance);
-			}
-			catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested) {
-				return;
-			}
-			catch (Exception e) {
-				ErrorEmitted?.Invoke(this, e);
-			}
-			_listed.Clear();
-			try {
-				await _feedChanged.WaitAsync(PollInterval, cancellationToken).ConfigureAwait(false);
-			}
-			catch (OperationCanceledException) {
-				return;
-			}
-		}
+	protected override async Task PollAsync(HttpClient client, CancellationToken cancellationToken) {
+		// This poll reads the feed as it is set now, so a change made before it needs no
+		// further poll.
+		_feedChanged.Wait(0);
+		_listed.Clear();
+		await PollAsync(client, _feedUri, cancellationToken).ConfigureAwait(false);
+		// What left the feed is forgotten.
+		_known.IntersectWith(_listed);
 	}
+
+	protected override Task WaitAsync(TimeSpan interval, CancellationToken cancellationToken) => _feedChanged.WaitAsync(interval, cancellationToken);
+	protected override void OnHeartbeat() => Heartbeat?.Invoke(this, EEW.Heartbeat.Instance);
+	protected override void OnError(Exception e) => ErrorEmitted?.Invoke(this, e);
 
 	/// <summary>
 	/// Reads the feed once and raises what is new in it.

@@ -17,7 +17,7 @@ namespace Pellaren.EEW.JMAAtom {
 	/// XML report of each new entry as a <see cref="JMAReport"/>. Entries are chosen by their title,
 	/// the report type (e.g. "震源・震度に関する情報").
 	/// </summary>
-	public class JMAAtomWorker : ISourceWorker {
+	public class JMAAtomWorker : HttpPollingWorker, ISourceWorker {
 		private static readonly XNamespace Atom = "http://www.w3.org/2005/Atom";
 		private static readonly XmlSerializer s_serializer = new(typeof(JMAReport));
 		/// <summary>
@@ -32,7 +32,7 @@ namespace Pellaren.EEW.JMAAtom {
 		/// </summary>
 		private readonly HashSet<string> _seen = [];
 
-		public JMAAtomWorker(Uri uri) {
+		public JMAAtomWorker(Uri uri) : base(PollInterval) {
 			_uri = uri;
 		}
 
@@ -52,25 +52,10 @@ namespace Pellaren.EEW.JMAAtom {
 		public event Handler<Heartbeat>? Heartbeat;
 		public event Handler<Exception>? ErrorEmitted;
 
-		/// <summary>
-		/// Polls until cancelled: a heartbeat follows each poll that read the feed, an error each
-		/// failure.
-		/// </summary>
-		public async Task RunAsync(CancellationToken cancellationToken) {
-			using var client = new HttpClient();
-			client.DefaultRequestHeaders.UserAgent.ParseAdd(SharedSettings.UserAgent);
-			while (true) {
-				try {
-					await PollAsync(client, cancellationToken).ConfigureAwait(false);
-				}
-				catch (Exception e) when (!cancellationToken.IsCancellationRequested) {
-					ErrorEmitted?.Invoke(this, e);
-				}
-				await Task.Delay(PollInterval, cancellationToken).ConfigureAwait(false);
-			}
-		}
+		protected override void OnHeartbeat() => Heartbeat?.Invoke(this, EEW.Heartbeat.Instance);
+		protected override void OnError(Exception e) => ErrorEmitted?.Invoke(this, e);
 
-		private async Task PollAsync(HttpClient client, CancellationToken cancellationToken) {
+		protected override async Task PollAsync(HttpClient client, CancellationToken cancellationToken) {
 			XDocument feed;
 			using (var stream = await client.GetStreamAsync(_uri, cancellationToken).ConfigureAwait(false))
 				feed = await XDocument.LoadAsync(stream, LoadOptions.None, cancellationToken).ConfigureAwait(false);
@@ -96,7 +81,6 @@ namespace Pellaren.EEW.JMAAtom {
 				}
 				_seen.Add(id);
 			}
-			Heartbeat?.Invoke(this, EEW.Heartbeat.Instance);
 		}
 
 		private static async Task<JMAReport> GetReportAsync(HttpClient client, Uri uri, CancellationToken cancellationToken) {

@@ -16,14 +16,14 @@ namespace Pellaren.EEW.BMKGOpenData;
 /// (gempaterkini.json, gempadirasakan.json), and raises each earthquake not seen in the previous
 /// poll, oldest first.
 /// </summary>
-public class BMKGOpenDataWorker : ISourceWorker {
+public class BMKGOpenDataWorker : HttpPollingWorker, ISourceWorker {
 	public static readonly TimeSpan PollInterval = TimeSpan.FromMinutes(1);
 
 	private readonly Uri _uri;
 	private IReadOnlyList<Uri> _dataUris = [];
 	private HashSet<BMKGEarthquake> _seen = [];
 
-	public BMKGOpenDataWorker(Uri uri) {
+	public BMKGOpenDataWorker(Uri uri) : base(PollInterval) {
 		_uri = uri;
 	}
 
@@ -38,35 +38,19 @@ public class BMKGOpenDataWorker : ISourceWorker {
 	public event Handler<Heartbeat>? Heartbeat;
 	public event Handler<Exception>? ErrorEmitted;
 
-	public async Task RunAsync(CancellationToken cancellationToken) {
-		using var client = new HttpClient();
-		client.DefaultRequestHeaders.UserAgent.ParseAdd(SharedSettings.UserAgent);
-		while (!cancellationToken.IsCancellationRequested) {
-			try {
-				var earthquakes = new HashSet<BMKGEarthquake>();
-				foreach (var uri in _dataUris.Prepend(_uri)) {
-					using var stream = await client.GetStreamAsync(uri, cancellationToken).ConfigureAwait(false);
-					var feed = await JsonSerializer.DeserializeAsync(stream, SerializerContext.Default.BMKGFeed, cancellationToken).ConfigureAwait(false)
-						?? throw new JsonException("Null feed.");
-					earthquakes.UnionWith(feed.Body.Earthquakes);
-				}
-				Heartbeat?.Invoke(this, EEW.Heartbeat.Instance);
-				foreach (var earthquake in earthquakes.Except(_seen).OrderBy(e => e.DateTime))
-					Received?.Invoke(this, earthquake);
-				_seen = earthquakes;
-			}
-			catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested) {
-				return;
-			}
-			catch (Exception e) when (e is HttpRequestException or JsonException or System.IO.IOException or TaskCanceledException) {
-				ErrorEmitted?.Invoke(this, e);
-			}
-			try {
-				await Task.Delay(PollInterval, cancellationToken).ConfigureAwait(false);
-			}
-			catch (OperationCanceledException) {
-				return;
-			}
+	protected override async Task PollAsync(HttpClient client, CancellationToken cancellationToken) {
+		var earthquakes = new HashSet<BMKGEarthquake>();
+		foreach (var uri in _dataUris.Prepend(_uri)) {
+			using var stream = await client.GetStreamAsync(uri, cancellationToken).ConfigureAwait(false);
+			var feed = await JsonSerializer.DeserializeAsync(stream, SerializerContext.Default.BMKGFeed, cancellationToken).ConfigureAwait(false)
+				?? throw new JsonException("Null feed.");
+			earthquakes.UnionWith(feed.Body.Earthquakes);
 		}
+		Heartbeat?.Invoke(this, EEW.Heartbeat.Instance);
+		foreach (var earthquake in earthquakes.Except(_seen).OrderBy(e => e.DateTime))
+			Received?.Invoke(this, earthquake);
+		_seen = earthquakes;
 	}
+
+	protected override void OnError(Exception e) => ErrorEmitted?.Invoke(this, e);
 }

@@ -17,7 +17,7 @@ namespace Pellaren.EEW.UpdateChecker;
 /// </summary>
 /// <param name="version">The running version ("1.2.0"); one that does not parse counts as older than any.</param>
 /// <param name="platform">The platform name the endpoint knows ("android").</param>
-public class UpdateCheckerWorker(string version, string platform) : ISourceWorker {
+public class UpdateCheckerWorker(string version, string platform) : HttpPollingWorker(CheckInterval), ISourceWorker {
 	/// <summary>
 	/// No address of the app's update service is known: this placeholder stands for it, as
 	/// gateway.example stands for its access check.
@@ -35,32 +35,15 @@ public class UpdateCheckerWorker(string version, string platform) : ISourceWorke
 	public event Handler<Heartbeat>? Heartbeat;
 	public event Handler<Exception>? ErrorEmitted;
 
-	public async Task RunAsync(CancellationToken cancellationToken) {
-		using var client = new HttpClient();
-		client.DefaultRequestHeaders.UserAgent.ParseAdd(SharedSettings.UserAgent);
-		var uri = new Uri(Endpoint, $"?platform={Uri.EscapeDataString(platform)}");
-		while (!cancellationToken.IsCancellationRequested) {
-			try {
-				using var stream = await client.GetStreamAsync(uri, cancellationToken).ConfigureAwait(false);
-				var latest = await JsonSerializer.DeserializeAsync(stream, SerializerContext.Default.VersionInfo, cancellationToken).ConfigureAwait(false)
-					?? throw new JsonException("Null version.");
-				Heartbeat?.Invoke(this, EEW.Heartbeat.Instance);
-				Received?.Invoke(this, IsNewer(latest.Name) ? latest : new NullVersionInfo(version));
-			}
-			catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested) {
-				return;
-			}
-			catch (Exception e) when (e is HttpRequestException or JsonException or System.IO.IOException or TaskCanceledException) {
-				ErrorEmitted?.Invoke(this, e);
-			}
-			try {
-				await Task.Delay(CheckInterval, cancellationToken).ConfigureAwait(false);
-			}
-			catch (OperationCanceledException) {
-				return;
-			}
-		}
+	protected override async Task PollAsync(HttpClient client, CancellationToken cancellationToken) {
+		using var stream = await client.GetStreamAsync(new Uri(Endpoint, $"?platform={Uri.EscapeDataString(platform)}"), cancellationToken).ConfigureAwait(false);
+		var latest = await JsonSerializer.DeserializeAsync(stream, SerializerContext.Default.VersionInfo, cancellationToken).ConfigureAwait(false)
+			?? throw new JsonException("Null version.");
+		Heartbeat?.Invoke(this, EEW.Heartbeat.Instance);
+		Received?.Invoke(this, IsNewer(latest.Name) ? latest : new NullVersionInfo(version));
 	}
+
+	protected override void OnError(Exception e) => ErrorEmitted?.Invoke(this, e);
 
 	private bool IsNewer(string name) =>
 		Version.TryParse(name, out var latest) && (!Version.TryParse(version, out var running) || latest > running);

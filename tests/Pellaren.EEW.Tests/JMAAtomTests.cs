@@ -108,7 +108,7 @@ public class JMAAtomTests {
 		var run = worker.RunAsync(cts.Token);
 		await polled.Task.WaitAsync(TimeSpan.FromSeconds(20));
 		cts.Cancel();
-		await Assert.ThrowsAnyAsync<OperationCanceledException>(() => run);
+		await run;
 		Assert.Equal(expected, received);
 	}
 }
