@@ -71,7 +71,8 @@ public class MainActivity :
         AppBarConfiguration appBarConfiguration = builder.Build();
         NavigationUI.SetupActionBarWithNavController(this, _navCtrl, appBarConfiguration);
 
-        if (!_init)
+        // The notices' text ships as the ESR resource; where it is absent they cannot appear.
+        if (!_init && typeof(ResourcesEncrypted.ESR).Assembly.GetManifestResourceInfo("Pellaren.EEW.Android.ResourcesEncrypted.ESR.resources") != null)
         {
             _init = true;
             // One builder is reused: each Show creates a separate dialog from the current

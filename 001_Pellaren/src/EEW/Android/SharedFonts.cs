@@ -1,6 +1,7 @@
 using System.Globalization;
 using Android.Graphics;
 using Pellaren.Common.Font;
+using Typeface = Android.Graphics.Typeface;
 
 namespace Pellaren.EEW.Android;
 

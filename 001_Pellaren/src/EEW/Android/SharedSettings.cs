@@ -6,6 +6,7 @@ using Android.Provider;
 using Android.Util;
 using Android.Widget;
 using AndroidX.Preference;
+using Pellaren.Audio;
 using Pellaren.EEW;
 using Pellaren.EEW.Colors;
 using Pellaren.EEW.Core;

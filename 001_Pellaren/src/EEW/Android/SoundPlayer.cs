@@ -8,6 +8,7 @@ using System.IO;
 namespace Pellaren.EEW.Android {
 	internal sealed class SoundPlayer : Core.Audio.SoundPlayer {
 		private AssetManager _assets;
+		public SoundPlayer(AssetManager assets, AudioUsage usage) : base(GetEngineList(), usage) => _assets = assets;
 
 		private static List<System.Type> GetEngineList() {
 			List<System.Type> ret = new();

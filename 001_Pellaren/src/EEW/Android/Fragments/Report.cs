@@ -4,7 +4,6 @@ using Android.Widget;
 using AndroidX.AppCompat.App;
 using AndroidX.Fragment.App;
 using Pellaren.EEW.Android.Map;
-using Pellaren.EEW.Android.Views;
 using Pellaren.EEW.Core;
 using Pellaren.EEW.Wolfx.Model;
 using Java.Util;

@@ -91,7 +91,7 @@ namespace Pellaren.EEW.Android.Map {
 			var result = new MapStyledPoiAreaProvider(
 				color: ColorUtils.ToAndroidColor(multiPolygon.FillColor),
 				borderColor: ColorUtils.ToAndroidColor(multiPolygon.BorderColor),
-				strokeWidth: multiPolygon.StrokeWidth * 0.001f,
+				width: multiPolygon.StrokeWidth * 0.001f,
 				maxScale: multiPolygon.MaxScale,
 				style: multiPolygon.HasLabel ? SharedSettings.Instance.PoiStyleShindoPerArea : PoiStyle.Square
 			);

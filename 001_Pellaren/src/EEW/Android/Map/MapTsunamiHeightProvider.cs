@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Threading;
 using Color = Android.Graphics.Color;
+using Path = Android.Graphics.Path;
 using PointF = System.Drawing.PointF;
 
 namespace Pellaren.EEW.Android.Map {

@@ -1,4 +1,5 @@
 using Android.Graphics;
+using Path = Android.Graphics.Path;
 
 namespace Pellaren.EEW.Android.Map {
 	internal sealed record ScalablePath(Path Original) : IDisposable {

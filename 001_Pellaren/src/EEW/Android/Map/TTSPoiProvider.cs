@@ -312,7 +312,7 @@ public class MapStyledPoiPointProvider : IMapPoiProvider, IDisposable {
 				_path.AddRoundRect(
 					pos.X - scale * .016f, pos.Y - scale * .016f,
 					pos.X + scale * .016f, pos.Y + scale * .016f,
-					scale * .004f, scale * .004f, Path.Direction!.Cw!
+					scale * .004f, scale * .004f, Path.Direction.Cw!
 				);
 				canvas.DrawPath(_path, _paint);
 				_strokePaint.SetStyle(Paint.Style.Stroke);
@@ -340,7 +340,7 @@ public class MapStyledPoiPointProvider : IMapPoiProvider, IDisposable {
 				_path.AddRoundRect(
 					pos.X - scale * .005f, pos.Y - scale * .005f,
 					pos.X + scale * .005f, pos.Y + scale * .005f,
-					scale * .001f, scale * .001f, Path.Direction!.Cw!
+					scale * .001f, scale * .001f, Path.Direction.Cw!
 				);
 				canvas.DrawPath(_path, _paint);
 			}
@@ -468,8 +468,8 @@ public class MapLineProvider : IMapPoiProvider, IDisposable {
 		_vertices = [];
 		_paint = new Paint() {
 			Color = color,
-			StrokeJoin = Paint.Join!.Round,
-			StrokeCap = Paint.Cap!.Round,
+			StrokeJoin = Paint.Join.Round,
+			StrokeCap = Paint.Cap.Round,
 		};
 		_path = new ScalablePath(new());
 	}

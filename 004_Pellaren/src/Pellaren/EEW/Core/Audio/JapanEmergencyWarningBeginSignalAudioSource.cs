@@ -74,7 +74,7 @@ namespace Pellaren.EEW.Core.Audio {
 				// 発表時刻
 				var issueTime2 = i % 2 == 0 ? issueTime : issueTime.Minute < 10 ? issueTime.AddHours(-1) : issueTime.Minute < 50 ? issueTime : issueTime.AddHours(1);
 				Add([0, 1, 1]); // 識別符
-				JapanEmergencyWarningSignal.Add5DigitBinary(this, issueTime.Hour ^ 0b11000); // 時
+				JapanEmergencyWarningSignal.Add5DigitBinary(this, issueTime2.Hour ^ 0b11000); // 時
 				// As with the date, odd blocks shift the hour only within ten minutes of the hour
 				// boundary, so elsewhere this flag is 0.
 				Add((byte)(issueTime == issueTime2 ? 0 : 1)); // 真偽符
