@@ -7,8 +7,10 @@ namespace Pellaren.EEW.Tests;
 /// The app launched by the Android host stand-in, as its start command runs it.
 /// </summary>
 public class AppLaunchTests {
-	[Fact]
-	public async Task TheAppStartsShowsTheRefusedAccessCheckAndListsItsSources() {
+	/// <summary>
+	/// Runs the host with the commands and returns what it printed, from the first command on.
+	/// </summary>
+	private static async Task<string> RunHostAsync(string commands) {
 		Assert.False(string.IsNullOrEmpty(Environment.GetEnvironmentVariable("HTTPS_PROXY")), "Run the tests through stubs/with-endpoints.sh.");
 		var data = Directory.CreateTempSubdirectory().FullName;
 		var start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "Pellaren.Stubs.AndroidHost"), ["--data", data]) {
@@ -16,17 +18,51 @@ public class AppLaunchTests {
 			RedirectStandardOutput = true,
 		};
 		using var host = Process.Start(start)!;
-		await host.StandardInput.WriteAsync("wait 4\nmenu menu_item_status\nquit\n");
+		await host.StandardInput.WriteAsync(commands + "quit\n");
 		host.StandardInput.Close();
 		var output = await host.StandardOutput.ReadToEndAsync().WaitAsync(TimeSpan.FromSeconds(60));
 		await host.WaitForExitAsync();
 		Directory.Delete(data, true);
+		return output;
+	}
 
-		var overview = output[output.IndexOf("> wait 4", StringComparison.Ordinal)..output.IndexOf("> menu", StringComparison.Ordinal)];
+	private static string Screen(string output, string command) {
+		var start = output.IndexOf("> " + command, StringComparison.Ordinal);
+		var end = output.IndexOf("\n> ", start + 1, StringComparison.Ordinal);
+		return output[start..(end < 0 ? output.Length : end)];
+	}
+
+	[Fact]
+	public async Task TheAppStartsShowsTheRefusedAccessCheckAndListsItsSources() {
+		var output = await RunHostAsync("wait 4\nmenu menu_item_status\n");
+
+		var overview = Screen(output, "wait 4");
 		Assert.Contains("== Pellaren EEW ==", overview);
 		Assert.Contains("(Forbidden)", overview);
-		var status = output[output.IndexOf("> menu", StringComparison.Ordinal)..];
+		var status = Screen(output, "menu menu_item_status");
 		Assert.Contains("== Status ==", status);
 		Assert.Contains("- Wolfx | [Offline", status);
+	}
+
+	[Fact]
+	public async Task ASettingChangedOnItsScreenIsKept() {
+		var output = await RunHostAsync("menu menu_item_sources\ntap \"Sources\"\ntap \"GeoNet\"\nback\ntap \"Map\"\nback\ntap \"Sources\"\n");
+
+		Assert.Contains("GeoNet | off", Screen(output, "tap \"Sources\""));
+		Assert.Contains("GeoNet | on", Screen(output, "tap \"GeoNet\""));
+		Assert.Contains("GeoNet | on", output[output.LastIndexOf("> tap \"Sources\"", StringComparison.Ordinal)..]);
+	}
+
+	[Fact]
+	public async Task TheMapIsDrawnOverItsTiles() {
+		var file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "map.png");
+
+		await RunHostAsync($"map {file}\n");
+
+		var png = await File.ReadAllBytesAsync(file);
+		Assert.Equal([0x89, (byte)'P', (byte)'N', (byte)'G'], png[..4]);
+		// The tiles the endpoint stand-in draws leave a picture far larger than a blank one.
+		Assert.True(png.Length > 10000);
+		Directory.Delete(Path.GetDirectoryName(file)!, true);
 	}
 }
