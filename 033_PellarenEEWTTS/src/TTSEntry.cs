@@ -20,6 +20,11 @@ namespace Pellaren.EEW.TTS {
 	/// </summary>
 	public interface ITTSMessageGeneratorContext {
 		bool NameLocation(double lat, double lon, CultureInfo localCulture, ref CultureInfo targetCulture, out string name);
+
+		/// <summary>
+		/// How far a report's time may lie from now for it to be spoken; by default any.
+		/// </summary>
+		public TimeSpan NowcastWarningDelayTolerance => TimeSpan.MaxValue;
 	}
 
 	/// <summary>

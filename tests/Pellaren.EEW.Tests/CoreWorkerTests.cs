@@ -39,11 +39,11 @@ public class CoreWorkerTests {
 		}
 	}
 
-	private sealed record Quake(string Name);
+	private sealed record Quake(string Name, DateTimeOffset? Time = null);
 	private sealed class QuakeGenerator : IContextedGenerator<Quake, IRVMGeneratorContext, ReportViewModel> {
 		public ReportViewModel Generate(Quake value, IRVMGeneratorContext context, ref CultureInfo culture) {
 			culture = CultureInfo.GetCultureInfo("en");
-			return new() { Title = value.Name };
+			return new() { Title = value.Name, Time = value.Time };
 		}
 	}
 
@@ -115,5 +115,32 @@ public class CoreWorkerTests {
 		cts.Cancel();
 
 		Assert.Equal([("en-US", 0), ("fr-FR", 3)], tts.Entries.Select(e => (e.Culture.Name, e.Priority)));
+	}
+
+	private sealed class LateReportFilter : ITTSMessageGeneratorContext {
+		public TimeSpan NowcastWarningDelayTolerance => TimeSpan.FromMinutes(60);
+		public bool NameLocation(double lat, double lon, CultureInfo localCulture, ref CultureInfo targetCulture, out string name) {
+			name = null!;
+			return false;
+		}
+	}
+
+	[Fact]
+	public async Task AReportTooFarFromNowIsShownButNotSpoken() {
+		var tts = new RecordingTTSWorker();
+		using var engine = new CoreWorker(tts) { TTSMessageGeneratorContext = new LateReportFilter() };
+		engine.RegisterViewModelGenerator(new QuakeGenerator());
+		engine.RegisterTTSMessageGenerator(new QuakeSpeaker());
+		engine.SetTTSCultures([new(CultureInfo.GetCultureInfo("en-US"))]);
+		var reports = new List<ReportViewModel>();
+		engine.Reported += (_, vm) => reports.Add(vm);
+		engine.AddWorker(new ScriptedWorker(null, new Quake("Late", DateTimeOffset.UtcNow.AddHours(-2)), new Quake("Now", DateTimeOffset.UtcNow), new Quake("Ahead", DateTimeOffset.UtcNow.AddHours(2))));
+		using var cts = new CancellationTokenSource();
+		_ = engine.RunAsync(cts.Token);
+		for (var i = 0; i < 500 && reports.Count < 3; i++) await Task.Delay(10);
+		cts.Cancel();
+
+		Assert.Equal(["Late", "Now", "Ahead"], reports.Select(r => r.Title));
+		Assert.Equal("Now", Assert.Single(tts.Entries).Title);
 	}
 }

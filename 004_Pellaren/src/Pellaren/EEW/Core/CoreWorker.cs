@@ -191,7 +191,9 @@ namespace Pellaren.EEW.Core {
 					vm.UtcIssueTime = DateTime.UtcNow;
 					Report(vm);
 				}
-				Speak(model);
+				// A report whose time is too far from now (late, or from a wrong clock) is not spoken.
+				if (vm?.Time is not DateTimeOffset time || (DateTimeOffset.UtcNow - time).Duration() <= TTSMessageGeneratorContext.NowcastWarningDelayTolerance)
+					Speak(model);
 			}
 			catch (Exception ex) {
 				OnErrorEmitted(sender, ex);
