@@ -151,10 +151,13 @@ namespace Pellaren.EEW.Core {
 				}
 				finally {
 					lock (_workers) {
-						if (entry.Cancellation == cts) entry.Cancellation = null;
+						// A worker started again before this run ended keeps its new state.
+						if (entry.Cancellation == cts || entry.Cancellation == null) {
+							entry.Cancellation = null;
+							entry.Status.IsConnected = false;
+							entry.Status.IsWorking = false;
+						}
 					}
-					entry.Status.IsConnected = false;
-					entry.Status.IsWorking = false;
 					cts.Dispose();
 				}
 			});
