@@ -73,12 +73,18 @@ namespace Android.App
         protected virtual void OnStop() { }
         protected virtual void OnDestroy() { }
 
-        internal void PerformCreate(Bundle? state) => OnCreate(state);
+        /// <summary>The state saved before a recreate (see SaveState), given back to the new activity; else null.</summary>
+        internal Bundle? SavedState { get; private set; }
+
+        internal void PerformCreate(Bundle? state) { SavedState = state; OnCreate(state); }
         internal void PerformStart() => OnStart();
         internal void PerformResume() => OnResume();
         internal void PerformPause() => OnPause();
         internal void PerformStop() => OnStop();
         internal void PerformDestroy() => OnDestroy();
+
+        /// <summary>Saves what Android keeps across a recreate.</summary>
+        internal virtual void SaveState(Bundle state) { }
 
         public void SetContentView(int layoutResID)
         {
@@ -197,11 +203,11 @@ namespace Android.App
 
         public static Activity? CurrentActivity { get; private set; }
 
-        public static Activity Launch(Type type)
+        public static Activity Launch(Type type, Bundle? state = null)
         {
             var activity = (Activity)Activator.CreateInstance(type, true)!;
             CurrentActivity = activity;
-            activity.PerformCreate(null);
+            activity.PerformCreate(state);
             activity.PerformStart();
             activity.PerformResume();
             return activity;
@@ -215,10 +221,13 @@ namespace Android.App
             if (CurrentActivity == activity) CurrentActivity = null;
         }
 
+        /// <summary>A new instance of the activity, given the old one's saved state, as on a configuration change.</summary>
         public static void Recreate(Activity activity)
         {
+            var state = new Bundle();
+            activity.SaveState(state);
             Destroy(activity);
-            Launch(activity.GetType());
+            Launch(activity.GetType(), state);
         }
 
         static Service Running(Type type)
@@ -236,6 +245,8 @@ namespace Android.App
             return new(intent.Component.FullName!);
         }
 
+        /// <summary>Binds on the main thread; the connection comes back through the system, one more trip through
+        /// the queue, so after what the binding activity's launch posted (its first menu).</summary>
         public static bool BindService(Intent intent, IServiceConnection connection, Bind flags)
         {
             Looper.MainLooper.PostOrRun(() => {
@@ -246,7 +257,7 @@ namespace Android.App
                     binder = service.OnBind(intent);
                     lock (s_services) s_services[intent.Component] = (service, binder);
                 }
-                connection.OnServiceConnected(new ComponentName(intent.Component.FullName!), binder);
+                Looper.MainLooper.PostOrRun(() => connection.OnServiceConnected(new ComponentName(intent.Component.FullName!), binder));
             });
             return true;
         }

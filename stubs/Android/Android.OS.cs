@@ -14,6 +14,8 @@ namespace Android.OS
         public Bundle(int capacity) { }
         public void PutString(string? key, string? value) => _values[key ?? ""] = value;
         public string? GetString(string? key) => _values.GetValueOrDefault(key ?? "") as string;
+        public void PutIntArray(string? key, int[]? value) => _values[key ?? ""] = value;
+        public int[]? GetIntArray(string? key) => _values.GetValueOrDefault(key ?? "") as int[];
     }
 
     public interface IBinder;

@@ -69,6 +69,13 @@ namespace AndroidX.Fragment.App
             base.OnBackPressed();
         }
 
+        /// <summary>Keeps each nav host's back stack, as the fragments' saved state does.</summary>
+        internal override void SaveState(Bundle state)
+        {
+            foreach (var host in SupportFragmentManager.Fragments.OfType<AndroidX.Navigation.Fragment.NavHostFragment>())
+                state.PutIntArray($"nav:{host.Id}", host.NavController.BackStack);
+        }
+
         protected override void OnCreate(Bundle? savedInstanceState) { base.OnCreate(savedInstanceState); SupportFragmentManager.DispatchState(FragmentState.Created); }
         protected override void OnStart() { base.OnStart(); SupportFragmentManager.DispatchState(FragmentState.Started); }
         protected override void OnResume() { base.OnResume(); SupportFragmentManager.DispatchState(FragmentState.Resumed); }

@@ -71,6 +71,18 @@ namespace AndroidX.Navigation
 
         internal void NavigateToStart() => Open(_graph.Destinations[_graph.StartDestination]);
 
+        /// <summary>The destination ids of the back stack, the current one last.</summary>
+        internal int[] BackStack => [.. _backStack.Select(e => e.Destination.Id)];
+
+        /// <summary>Rebuilds a saved back stack: the last destination is shown, the others wait under it.</summary>
+        internal void Restore(int[] backStack)
+        {
+            foreach (var id in backStack) {
+                if (_backStack.Count > 0) _host.ChildFragmentManager.Detach(_backStack[^1].Fragment);
+                Open(_graph.Destinations[id]);
+            }
+        }
+
         /// <summary>Follows an action of the current destination or of the graph, or goes to a destination by id.</summary>
         public void Navigate(int resId)
         {
@@ -145,7 +157,8 @@ namespace AndroidX.Navigation.Fragment
         {
             base.OnCreate(savedInstanceState);
             _controller = new NavController(this, NavGraph.Load(_graph ?? throw new InvalidOperationException("NavHostFragment has no app:navGraph")));
-            _controller.NavigateToStart();
+            if (Activity?.SavedState?.GetIntArray($"nav:{Id}") is { } backStack) _controller.Restore(backStack);
+            else _controller.NavigateToStart();
         }
 
         public override View? OnCreateView(LayoutInflater inflater, ViewGroup? container, Bundle? savedInstanceState)

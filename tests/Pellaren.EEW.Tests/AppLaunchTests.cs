@@ -1,4 +1,8 @@
 using System.Diagnostics;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Pellaren.EEW.Android;
 using Xunit;
 
 namespace Pellaren.EEW.Tests;
@@ -46,8 +50,11 @@ public class AppLaunchTests {
 
 	[Fact]
 	public async Task ASettingChangedOnItsScreenIsKept() {
-		var output = await RunHostAsync("menu menu_item_sources\ntap \"Sources\"\ntap \"GeoNet\"\nback\ntap \"Map\"\nback\ntap \"Sources\"\n");
+		var output = await RunHostAsync("menu menu_item_sources\ntap \"Display\"\nback\ntap \"Sources\"\ntap \"GeoNet\"\nback\ntap \"Map\"\nback\ntap \"Sources\"\n");
 
+		// Display's first show stores the font size, which recreates the activity on the same screen.
+		Assert.Contains("<- == Display ==", Screen(output, "tap \"Display\""));
+		Assert.Contains("<- == Settings ==", Screen(output, "back"));
 		Assert.Contains("GeoNet | off", Screen(output, "tap \"Sources\""));
 		Assert.Contains("GeoNet | on", Screen(output, "tap \"GeoNet\""));
 		Assert.Contains("GeoNet | on", output[output.LastIndexOf("> tap \"Sources\"", StringComparison.Ordinal)..]);
@@ -64,5 +71,40 @@ public class AppLaunchTests {
 		// The tiles the endpoint stand-in draws leave a picture far larger than a blank one.
 		Assert.True(png.Length > 10000);
 		Directory.Delete(Path.GetDirectoryName(file)!, true);
+	}
+}
+
+[CollectionDefinition(nameof(AppInProcess), DisableParallelization = true)]
+public class AppInProcess;
+
+/// <summary>
+/// The app launched in this process on the Android stand-in, as the host launches it, so that the test
+/// reaches the service behind the access check. It runs alone: the app sets the process's messages.
+/// </summary>
+[Collection(nameof(AppInProcess))]
+public class AppInProcessTests {
+	private static readonly Handler s_main = new(Looper.MainLooper);
+
+	private static T OnMainThread<T>(Func<T> action) {
+		var result = new TaskCompletionSource<T>();
+		s_main.Post(() => { try { result.SetResult(action()); } catch (Exception e) { result.SetException(e); } });
+		return result.Task.WaitAsync(TimeSpan.FromSeconds(30)).Result;
+	}
+
+	[Fact]
+	public void ASourceErrorShowsInTheOverviewsStatusBadge() {
+		ActivityThread.DataFolder = Directory.CreateTempSubdirectory().FullName;
+		new Thread(() => { Looper.PrepareMainLooper(); Looper.Loop(); }) { IsBackground = true }.Start();
+		var activity = OnMainThread(() => (MainActivity)new Instrumentation().StartActivitySync(new Intent(Application.Context, typeof(MainActivity))));
+		// The service connection comes back through the queue after what the launch posted.
+		for (int i = 0; i < 3; i++) OnMainThread(() => 0);
+
+		var badge = OnMainThread(() => {
+			WorkerService.Instance.Status.Values.First().Exceptions.Add(new IOException("Connection refused"));
+			return activity.Toolbar!.Badges[Resource.Id.menu_item_status];
+		});
+
+		Assert.True(badge.IsVisible);
+		Assert.Equal(1, badge.NumberShown);
 	}
 }
