@@ -9,7 +9,8 @@ namespace Pellaren.EEW.GeoNet {
 	/// <summary>
 	/// The peak motions the stations recorded for one quake. The data carries neither origin time
 	/// nor place name, so the report is joined to its quake by publicID, and has a location only
-	/// when the context names the epicentre.
+	/// when the context names the epicentre; with no text of the source's to keep, it is named in
+	/// every language.
 	/// </summary>
 	public class GeoNetStrongRVMGenerator : IContextedGenerator<GeoNetStrong, IRVMGeneratorContext, ReportViewModel> {
 		/// <summary>
@@ -30,7 +31,7 @@ namespace Pellaren.EEW.GeoNet {
 				TimeZone = Local.TimeZone,
 			};
 			vm.GroupKeys.Add(new GeoNetPublicIDGroupKey(m.EventID));
-			ctx.NameLocationTo(vm, m.Latitude, m.Longitude, Local.Culture, culture);
+			ctx.NameLocationTo(vm, m.Latitude, m.Longitude, CultureInfo.InvariantCulture, culture);
 			var stations = e.Features.Select(f => f.Properties).ToList();
 			if (stations.Count > 0) {
 				vm.Properties.Add(GeoNetQuakeRVMGenerator.CreateMMIProperty(stations.Max(s => s.MMI), res.GetStringRequired("PropertyMaxIntensity"), culture, ctx.SeverityScheme));

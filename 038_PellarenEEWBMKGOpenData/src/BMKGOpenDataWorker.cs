@@ -21,7 +21,7 @@ public class BMKGOpenDataWorker : HttpPollingWorker, ISourceWorker {
 
 	private readonly Uri _uri;
 	private IReadOnlyList<Uri> _dataUris = [];
-	private HashSet<BMKGEarthquake> _seen = [];
+	private HashSet<DateTimeOffset> _seen = [];
 
 	public BMKGOpenDataWorker(Uri uri) : base(PollInterval) {
 		_uri = uri;
@@ -39,17 +39,21 @@ public class BMKGOpenDataWorker : HttpPollingWorker, ISourceWorker {
 	public event Handler<Exception>? ErrorEmitted;
 
 	protected override async Task PollAsync(HttpClient client, CancellationToken cancellationToken) {
-		var earthquakes = new HashSet<BMKGEarthquake>();
+		// An earthquake is known by its origin time; of the documents that list it, the first record
+		// with felt intensities is kept (gempaterkini.json writes none), else the first.
+		var earthquakes = new Dictionary<DateTimeOffset, BMKGEarthquake>();
 		foreach (var uri in _dataUris.Prepend(_uri)) {
 			using var stream = await client.GetStreamAsync(uri, cancellationToken).ConfigureAwait(false);
 			var feed = await JsonSerializer.DeserializeAsync(stream, SerializerContext.Default.BMKGFeed, cancellationToken).ConfigureAwait(false)
 				?? throw new JsonException("Null feed.");
-			earthquakes.UnionWith(feed.Body.Earthquakes);
+			foreach (var earthquake in feed.Body.Earthquakes)
+				if (!earthquakes.TryGetValue(earthquake.DateTime, out var known) || known.Intensity is null && earthquake.Intensity is not null)
+					earthquakes[earthquake.DateTime] = earthquake;
 		}
 		Heartbeat?.Invoke(this, EEW.Heartbeat.Instance);
-		foreach (var earthquake in earthquakes.Except(_seen).OrderBy(e => e.DateTime))
+		foreach (var earthquake in earthquakes.Values.Where(e => !_seen.Contains(e.DateTime)).OrderBy(e => e.DateTime))
 			Received?.Invoke(this, earthquake);
-		_seen = earthquakes;
+		_seen = [.. earthquakes.Keys];
 	}
 
 	protected override void OnError(Exception e) => ErrorEmitted?.Invoke(this, e);

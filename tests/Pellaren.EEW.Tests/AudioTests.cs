@@ -8,12 +8,13 @@ namespace Pellaren.EEW.Tests;
 
 public class AudioTests {
 	/// <summary>
-	/// Sounds as the app's player opens them, logged by name.
+	/// The app's sound files (Assets/sounds/NAME.ogg), as its player opens them, logged by name.
 	/// </summary>
 	private sealed class LoggingSoundPlayer(List<string> log) : SoundPlayer([typeof(Pellaren.Audio.OpenSLES.Engine)], AudioUsage.NotificationEvent) {
 		protected override Stream? Open(string path) {
+			var sound = File.OpenRead(Path.Combine(AppContext.BaseDirectory, "Assets", "sounds", path + ".ogg"));
 			lock (log) log.Add("sound " + path);
-			return new MemoryStream(new byte[16]);
+			return sound;
 		}
 	}
 

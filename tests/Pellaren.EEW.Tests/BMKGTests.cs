@@ -33,10 +33,10 @@ public class BMKGTests {
 				if (reports.Count == 2) two.TrySetResult();
 			}
 		};
-		// As WorkerService builds it with the felt-earthquakes list enabled, which repeats the latest
-		// earthquake.
+		// As WorkerService builds it with both lists enabled; each repeats the latest earthquake,
+		// gempaterkini.json without its felt intensities.
 		var worker = new BMKGOpenDataWorker(new("https://data.bmkg.go.id/DataMKG/TEWS/autogempa.json"));
-		worker.SetDataUris([new("https://data.bmkg.go.id/DataMKG/TEWS/gempadirasakan.json")]);
+		worker.SetDataUris([new("https://data.bmkg.go.id/DataMKG/TEWS/gempaterkini.json"), new("https://data.bmkg.go.id/DataMKG/TEWS/gempadirasakan.json")]);
 		engine.AddWorker(worker);
 		using var cts = new CancellationTokenSource();
 		_ = engine.RunAsync(cts.Token);
@@ -57,12 +57,12 @@ public class BMKGTests {
 		Assert.Equal(TimeSpan.FromHours(7), report.Time!.Value.Offset);
 		Assert.Equal("Pusat gempa berada di darat 21 km BaratDaya Kab. Sukabumi", report.Location);
 		Assert.Equal(LocationSpecificity.Region, report.LocationSpecificity);
-		Assert.Equal([("Intensity:MMI", "Ⅳ"), ("Magnitude", "4.7"), ("HypocenterDepth", "10 km")],
+		Assert.Equal([("Intensity:MMI", "Ⅳ"), ("Magnitude", "5.3"), ("HypocenterDepth", "10 km")],
 			report.Properties.Select(p => (p.Type.Name, p.Value)));
 		var entry = tts.Entries[1];
 		Assert.Equal("en", entry.Culture.Name);
 		Assert.StartsWith("Earthquake information", entry.Text);
-		Assert.Contains("At 09:12, a magnitude 4.7 earthquake occurred in Pusat gempa berada di darat 21 km BaratDaya Kab. Sukabumi. The depth was 10 kilometres.", entry.Text);
+		Assert.Contains("At 09:12, a magnitude 5.3 earthquake occurred in Pusat gempa berada di darat 21 km BaratDaya Kab. Sukabumi. The depth was 10 kilometres.", entry.Text);
 		Assert.Contains("Felt with intensity 4 in Kab. Sukabumi; intensity 3 in Pelabuhan Ratu, Cianjur; intensity 2 in Kota Bogor.", entry.Text);
 
 		// Regencies are drawn from the bundled outlines ("Kab. Sukabumi" after dropping "Kab. "),

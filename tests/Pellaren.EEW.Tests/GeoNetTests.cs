@@ -1,5 +1,7 @@
 using System.Globalization;
 using Pellaren.EEW.Core;
+using Pellaren.EEW.Core.Colors;
+using Pellaren.EEW.FERegion;
 using Pellaren.EEW.GeoNet;
 using Pellaren.EEW.GeoNet.Map;
 using Pellaren.EEW.GeoNet.Model;
@@ -18,6 +20,18 @@ namespace Pellaren.EEW.Tests;
 /// </summary>
 public class GeoNetTests {
 	public GeoNetTests() => TestMessages.Init();
+
+	/// <summary>
+	/// Names places as the app does by default, by their Flinn-Engdahl region.
+	/// </summary>
+	private sealed class RegionNamingContext : IRVMGeneratorContext {
+		private readonly LocationNamer _namer = new() { Namer = new FERegionShortNamer() };
+		public ISeverityScheme SeverityScheme => DefaultSeverityScheme.Instance;
+		public bool NameLocation(double lat, double lon, CultureInfo localCulture, ref CultureInfo targetCulture, out string name, out int specificity) {
+			specificity = 3;
+			return _namer.Name(lat, lon, localCulture, ref targetCulture, out name, ref specificity);
+		}
+	}
 
 	private static GeoNetWorker NewWorker() => new(
 		new Uri("https://api.geonet.org.nz/quake"),
@@ -46,7 +60,7 @@ public class GeoNetTests {
 	[Fact]
 	public async Task TheQuakeListAndStrongMotionBecomeReportsSpokenEntriesAndMaps() {
 		var tts = new RecordingTTSWorker();
-		using var engine = new GroupingCoreWorker(tts) { RVMCulture = CultureInfo.GetCultureInfo("en-US") };
+		using var engine = new GroupingCoreWorker(tts) { RVMCulture = CultureInfo.GetCultureInfo("en-US"), RVMGeneratorContext = new RegionNamingContext() };
 		engine.RegisterTTSMessageGenerator(new GeoNetQuakeHistoryTTSMessageGenerator());
 		engine.RegisterTTSMessageGenerator(new GeoNetQuakeTTSMessageGenerator());
 		engine.RegisterTTSMessageGenerator(new GeoNetStrongTTSMessageGenerator());
@@ -71,6 +85,7 @@ public class GeoNetTests {
 		// publicID, with accelerations turned from %g into gal.
 		var strong = Assert.Single(reports, r => r.Model is GeoNetStrong);
 		Assert.Equal("Strong Motion", strong.Title);
+		Assert.Equal("Cook Strait, New Zealand", strong.Location);
 		Assert.Equal([("Intensity:MMI", "Ⅵ"), ("PGA", "100.1 gal"), ("PGV", "8.7 cm/s"), ("Magnitude", "5.3"), ("HypocenterDepth", "12 km")],
 			strong.Properties.Select(p => (p.Type.Name, p.Value)));
 		Assert.Equal(3, reports.Count);
