@@ -155,7 +155,6 @@ namespace Android.App
     {
         public string Id => id;
         public string? Name => name;
-        public NotificationImportance Importance => importance;
     }
 
     /// <summary>Prints "[notify] title: text" for each notification posted.</summary>

@@ -47,10 +47,9 @@ namespace Android.Content.Res
         public float FontScale { get; set; } = 1f;
     }
 
-    public sealed class ColorStateList(Color color) : Java.Lang.Object
+    public sealed class ColorStateList : Java.Lang.Object
     {
-        public Color DefaultColor => color;
-        public static ColorStateList ValueOf(Color color) => new(color);
+        public static ColorStateList ValueOf(Color color) => new();
     }
 
     /// <summary>The values of the styleable's attributes found in an attribute set.</summary>

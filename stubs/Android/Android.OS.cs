@@ -49,7 +49,6 @@ namespace Android.OS
         public Thread? Thread { get; private set; }
 
         public static Looper MainLooper => s_main;
-        public static Looper? MyLooper() => t_current;
 
         public static void PrepareMainLooper()
         {
@@ -128,7 +127,6 @@ namespace Android.OS
     public class Handler(Looper looper) : Java.Lang.Object
     {
         public bool Post(Action action) { looper.Post(action); return true; }
-        public bool PostDelayed(Action action, long delayMillis) { looper.Post(action, delayMillis); return true; }
     }
 }
 

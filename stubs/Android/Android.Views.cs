@@ -76,7 +76,6 @@ namespace Android.Views
         public bool Post(Action action) { Looper.MainLooper.Post(action); return true; }
 
         public virtual bool OnTouchEvent(MotionEvent? e) => false;
-        public bool DispatchTouchEvent(MotionEvent? e) => OnTouchEvent(e);
 
         protected virtual void OnDraw(Canvas? canvas) { }
         public void Draw(Canvas canvas) => OnDraw(canvas);

@@ -131,8 +131,6 @@ namespace AndroidX.RecyclerView.Widget
                 Observers.Insert(Observers.FirstOrDefault() is Binder ? 1 : 0, observer);
             }
 
-            public void UnregisterAdapterDataObserver(AdapterDataObserver observer) => Observers.Remove(observer);
-
             void Notify(Action<AdapterDataObserver> tell)
             {
                 foreach (var o in Observers.ToArray()) tell(o);

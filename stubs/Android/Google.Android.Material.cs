@@ -103,7 +103,7 @@ namespace Google.Android.Flexbox
 {
     public static class AlignItems
     {
-        public const int FlexStart = 0, FlexEnd = 1, Center = 2, Baseline = 3, Stretch = 4;
+        public const int Baseline = 3;
     }
 
     public class FlexboxLayoutManager : RecyclerView.LayoutManager

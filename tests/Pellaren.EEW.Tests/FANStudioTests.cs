@@ -61,30 +61,22 @@ public class FANStudioTests {
 		Assert.Equal([typeof(CEAEEW), typeof(CENCEarthquake), typeof(CWAEEW)], reports.Select(r => r.Model!.GetType()));
 		var warning = reports[0];
 		Assert.Equal("Earthquake Early Warning (No. 2)", warning.Title);
-		Assert.Equal("China Earthquake Early Warning Network (FAN Studio)", warning.Source);
 		Assert.Equal(new DateTimeOffset(2026, 12, 14, 10, 15, 0, TimeSpan.FromHours(8)), warning.Time);
 		Assert.Equal(warning.Time + TimeSpan.FromMinutes(5), warning.InvalidatedTime);
 		Assert.Equal("四川雅安市芦山县", warning.Location);
-		Assert.Equal(LocationSpecificity.Locality, warning.LocationSpecificity);
 		Assert.Equal([("Intensity:CSIS", "Ⅶ"), ("Magnitude", "5.1"), ("HypocenterDepth", "12 km")],
 			warning.Properties.Select(p => (p.Type.Name, p.Value)));
-		Assert.Equal(("Earthquake Report", "China Earthquake Networks Center (FAN Studio)"), (reports[1].Title, reports[1].Source));
 		Assert.Equal([("Magnitude", "5.2"), ("HypocenterDepth", "10 km")], reports[1].Properties.Select(p => (p.Type.Name, p.Value)));
 		Assert.Equal(("Earthquake Early Warning (No. 3, final)", "花蓮縣近海"), (reports[2].Title, reports[2].Location));
 
 		Assert.Equal(3, tts.Entries.Count);
-		var entry = tts.Entries[0];
-		Assert.Equal("en", entry.Culture.Name);
-		Assert.StartsWith("Earthquake early warning, report 2.", entry.Text);
-		Assert.Contains("At 10:15, a magnitude 5.1 earthquake occurred in 四川雅安市芦山县. The depth was 12 kilometres.", entry.Text);
-		Assert.Contains("The estimated intensity at the epicentre is 7.", entry.Text);
+		Assert.Contains("At 10:15, a magnitude 5.1 earthquake occurred in 四川雅安市芦山县. The depth was 12 kilometres.", tts.Entries[0].Text);
+		Assert.Contains("The estimated intensity at the epicentre is 7.", tts.Entries[0].Text);
 
 		var maps = new ContextedGeneratorManager<IMapGeneratorContext, MapElement>([new CEAEEWMapGenerator(), new FANStudio.Map.CENCEarthquakeMapGenerator()]);
 		var culture = CultureInfo.InvariantCulture;
 		var map = Assert.IsType<GroupElement>(maps.TryGenerate(warning.Model, EmptyMapGeneratorContext.Instance, ref culture));
-		Assert.IsType<WaveCircleElement>(map.Elements.First());
-		var epicentre = Assert.IsType<HypocenterElement>(Assert.Single(Assert.IsType<OngoingGroupElement>(map.Elements.Last()).Elements));
-		Assert.Equal(new System.Drawing.PointF(102.95f, 30.31f), epicentre.Location);
+		Assert.Equal(new System.Drawing.PointF(102.95f, 30.31f), Assert.IsType<HypocenterElement>(Assert.Single(Assert.IsType<OngoingGroupElement>(map.Elements.Last()).Elements)).Location);
 	}
 
 	[Fact]

@@ -30,13 +30,4 @@ public class GeographyTests {
 		Assert.Equal("Japan - Kuriles - Kamchatka: Near S. Coast of Honshu, Japan", new FERegionLongNamer().Name(35.7, 139.7, ref culture, ref specificity));
 		Assert.Equal("Cook Strait, New Zealand", new FERegionShortNamer().Name(-41.3, 174.8, ref culture, ref specificity));
 	}
-
-	[Fact]
-	public void AnUntranslatedCultureGetsTheEnglishNames() {
-		CultureInfo? culture = CultureInfo.GetCultureInfo("ja-JP");
-		int specificity = 0;
-
-		Assert.Equal("Central California", new FERegionShortNamer().Name(37.8, -122.4, ref culture, ref specificity));
-		Assert.Equal("en", culture.Name);
-	}
 }

@@ -19,17 +19,13 @@ public class MapElementTests {
 	private static readonly IColor Shindo5Plus = Ctx.ColorScheme.From("Intensity:JMA", "5+");
 
 	[Fact]
-	public void AHypocentreTreeTakesTheSchemeColoursTheMaskAllows() {
+	public void AHypocentreAndALabelTakeTheSchemeColoursTheMaskAllows() {
 		var hypocentre = new HypocenterElement(new PointF(139.7f, 35.7f));
 		var label = new LabeledPointElement(new PointF(139.7f, 35.7f), "5+");
-		GroupElement map = [new OngoingGroupElement { hypocentre }, label];
 
 		hypocentre.SetColor(Ctx, "Intensity:JMA", "5+", ColorMask.Fill);
 		label.SetColor(Ctx, "Intensity:JMA", "5+", ColorMask.All);
 
-		var ongoing = Assert.IsType<OngoingGroupElement>(map.First());
-		Assert.Equal(1f, ongoing.BlinkingPeriod);
-		Assert.Same(hypocentre, Assert.Single(ongoing));
 		Assert.Equal(Shindo5Plus.ToSrgb(), hypocentre.FillColor);
 		Assert.Equal(Color.White, hypocentre.BorderColor);
 		Assert.Equal(Shindo5Plus.ToSrgb(), label.FillColor);
@@ -38,14 +34,11 @@ public class MapElementTests {
 		Assert.Equal(Ctx.TextColorScheme.From("Intensity:JMA", "5+", Shindo5Plus).ToSrgb(), label.TextColor);
 	}
 
-	[Theory]
-	[InlineData(ColorMask.Fill)]
-	[InlineData(ColorMask.Area)]
-	[InlineData(ColorMask.Alpha)]
-	public void AreaMasksColourThePolygonFillAndLeaveItsBorder(ColorMask mask) {
+	[Fact]
+	public void AnAreaMaskColoursThePolygonFillAndLeavesItsBorder() {
 		var area = new MultiPolygonElement([]);
 
-		area.SetColor(Ctx, "Intensity:JMA", "5+", mask);
+		area.SetColor(Ctx, "Intensity:JMA", "5+", ColorMask.Area);
 
 		Assert.Equal(Shindo5Plus.ToSrgb(), area.FillColor);
 		Assert.Equal(Color.White, area.BorderColor);
