@@ -42,8 +42,7 @@ namespace Android.OS
     {
         static readonly Looper s_main = new();
         [ThreadStatic] static Looper? t_current;
-        readonly PriorityQueue<Action, (long Due, long Seq)> _queue = new();
-        long _seq;
+        readonly Queue<Action> _queue = new();
         bool _quit;
 
         public Thread? Thread { get; private set; }
@@ -60,7 +59,7 @@ namespace Android.OS
         public static void Loop()
         {
             var looper = t_current ?? throw new InvalidOperationException("No Looper; Looper.PrepareMainLooper() wasn't called on this thread.");
-            while (looper.Next(Timeout.Infinite) is { } action) Run(action);
+            while (looper.Next(wait: true) is { } action) Run(action);
         }
 
         public void Quit()
@@ -70,10 +69,10 @@ namespace Android.OS
 
         internal bool IsCurrentThread => Thread == System.Threading.Thread.CurrentThread;
 
-        internal void Post(Action action, long delayMillis = 0)
+        internal void Post(Action action)
         {
             lock (_queue) {
-                _queue.Enqueue(action, (Environment.TickCount64 + delayMillis, _seq++));
+                _queue.Enqueue(action);
                 Monitor.PulseAll(_queue);
             }
         }
@@ -92,25 +91,21 @@ namespace Android.OS
             else Post(action);
         }
 
-        /// <summary>Runs every message that is due now (for callers that pump the queue themselves).</summary>
+        /// <summary>Runs every message that is queued (for callers that pump the queue themselves).</summary>
         internal void RunPending()
         {
             Thread ??= System.Threading.Thread.CurrentThread;
             t_current ??= this;
-            while (Next(0) is { } action) Run(action);
+            while (Next(wait: false) is { } action) Run(action);
         }
 
-        Action? Next(int waitMillis)
+        Action? Next(bool wait)
         {
             lock (_queue) {
                 while (!_quit) {
-                    long now = Environment.TickCount64;
-                    if (_queue.TryPeek(out var action, out var key) && key.Due <= now) {
-                        _queue.Dequeue();
-                        return action;
-                    }
-                    if (waitMillis == 0) return null;
-                    Monitor.Wait(_queue, _queue.Count > 0 ? (int)Math.Min(int.MaxValue, key.Due - now) : Timeout.Infinite);
+                    if (_queue.TryDequeue(out var action)) return action;
+                    if (!wait) return null;
+                    Monitor.Wait(_queue);
                 }
                 return null;
             }

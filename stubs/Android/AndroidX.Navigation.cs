@@ -77,10 +77,7 @@ namespace AndroidX.Navigation
         /// <summary>Rebuilds a saved back stack: the last destination is shown, the others wait under it.</summary>
         internal void Restore(int[] backStack)
         {
-            foreach (var id in backStack) {
-                if (_backStack.Count > 0) _host.ChildFragmentManager.Detach(_backStack[^1].Fragment);
-                Open(_graph.Destinations[id]);
-            }
+            foreach (var id in backStack) Navigate(id);
         }
 
         /// <summary>Follows an action of the current destination or of the graph, or goes to a destination by id.</summary>
