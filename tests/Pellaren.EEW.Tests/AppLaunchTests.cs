@@ -1,7 +1,10 @@
 using System.Diagnostics;
+using System.Net;
 using Android.App;
 using Android.Content;
 using Android.OS;
+using Android.Provider;
+using AndroidX.Preference;
 using Pellaren.EEW.Android;
 using Xunit;
 
@@ -78,8 +81,10 @@ public class AppLaunchTests {
 public class AppInProcess;
 
 /// <summary>
-/// The app launched in this process on the Android stand-in, as the host launches it, so that the test
-/// reaches the service behind the access check. It runs alone: the app sets the process's messages.
+/// The app launched in this process on the Android stand-in, as the host launches it, so that the tests
+/// reach what runs behind the access check. They run alone: the app sets the process's messages, its
+/// crash handlers and its once-a-minute crash report state are process-wide, and one test sets the
+/// process's time zone.
 /// </summary>
 [Collection(nameof(AppInProcess))]
 public class AppInProcessTests {
@@ -91,13 +96,18 @@ public class AppInProcessTests {
 		return result.Task.WaitAsync(TimeSpan.FromSeconds(30)).Result;
 	}
 
-	[Fact]
-	public void ASourceErrorShowsInTheOverviewsStatusBadge() {
+	private static readonly Lazy<MainActivity> s_app = new(() => {
 		ActivityThread.DataFolder = Directory.CreateTempSubdirectory().FullName;
 		new Thread(() => { Looper.PrepareMainLooper(); Looper.Loop(); }) { IsBackground = true }.Start();
 		var activity = OnMainThread(() => (MainActivity)new Instrumentation().StartActivitySync(new Intent(Application.Context, typeof(MainActivity))));
 		// The service connection comes back through the queue after what the launch posted.
 		for (int i = 0; i < 3; i++) OnMainThread(() => 0);
+		return activity;
+	});
+
+	[Fact]
+	public void ASourceErrorShowsInTheOverviewsStatusBadge() {
+		var activity = s_app.Value;
 
 		var badge = OnMainThread(() => {
 			WorkerService.Instance.Status.Values.First().Exceptions.Add(new IOException("Connection refused"));
@@ -106,5 +116,56 @@ public class AppInProcessTests {
 
 		Assert.True(badge.IsVisible);
 		Assert.Equal(1, badge.NumberShown);
+	}
+
+	[Fact]
+	public void ACrashIsReportedCutWithTheDeviceIdAtMostOnceAMinute() {
+		var activity = s_app.Value;
+		var marker = Guid.NewGuid().ToString();
+		var crash = new InvalidOperationException(marker + new string('x', 70000));
+
+		CrashReporter.Send(crash).Wait();
+		CrashReporter.Send(new InvalidOperationException(marker)).Wait();
+
+		// What the endpoint stand-in logged: "--- time POST /?query (length)", then the form.
+		var log = Environment.GetEnvironmentVariable("ENDPOINT_CRASH_LOG") ?? Path.Combine(
+			Environment.GetEnvironmentVariable("ENDPOINT_ROOT") ?? Path.Combine(AppContext.BaseDirectory, "../../../../endpoints"), "crash-reports.log");
+		var report = Assert.Single(File.ReadAllText(log).Split("--- "), r => r.Contains(marker)).Split('\n');
+		Assert.Contains($" /?rin={Settings.Secure.GetString(activity.ContentResolver, Settings.Secure.AndroidId)} ", report[0]);
+		Assert.StartsWith("ex=", report[1]);
+		Assert.Equal(crash.ToString()[..65536], WebUtility.UrlDecode(report[1][3..]));
+	}
+
+	/// <summary>
+	/// The app reads the local clock, so this sets the process's time zone to one whose hour is now the given one.
+	/// </summary>
+	private static void SetLocalHour(int hour) {
+		int offset = (hour - DateTime.UtcNow.Hour + 36) % 24 - 12;
+		Environment.SetEnvironmentVariable("TZ", $"Etc/GMT{-offset:+0;-0;+0}");
+		TimeZoneInfo.ClearCachedData();
+	}
+
+	[Fact]
+	public void QuietHoursSilenceTheVoiceInsideTheirWindowOnly() {
+		var prefs = PreferenceManager.GetDefaultSharedPreferences(s_app.Value)!;
+		bool SilentAt(string begin, string end, int hour) => OnMainThread(() => {
+			// As the Voice screen stores them.
+			prefs.Edit()!.PutBoolean("voice_silent_mode", true)!.PutString("voice_silent_mode_begin_time", begin)!
+				.PutString("voice_silent_mode_end_time", end)!.Apply();
+			SetLocalHour(hour);
+			return Android.SharedSettings.Instance.IsSilentPeriod();
+		});
+		var zone = Environment.GetEnvironmentVariable("TZ");
+		try {
+			Assert.True(SilentAt("09:00", "17:00", 12));
+			Assert.False(SilentAt("09:00", "17:00", 20));
+			Assert.True(SilentAt("22:00", "06:00", 23));
+			Assert.True(SilentAt("22:00", "06:00", 4));
+			Assert.False(SilentAt("22:00", "06:00", 12));
+		}
+		finally {
+			Environment.SetEnvironmentVariable("TZ", zone);
+			TimeZoneInfo.ClearCachedData();
+		}
 	}
 }
