@@ -146,6 +146,9 @@ namespace Pellaren.Common.Font {
 			get {
 				// A single-face file has only index 0.
 				ArgumentOutOfRangeException.ThrowIfNotEqual(index, 0);
+				// Typeface reads its table directory from the current position, which for a
+				// single-face file is the file start.
+				Reader.BaseStream.Position = 0;
 				try {
 					return new Typeface(Reader, File, index);
 				}
