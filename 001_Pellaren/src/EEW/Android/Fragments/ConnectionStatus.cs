@@ -42,9 +42,10 @@ namespace Pellaren.EEW.Android.Fragments {
 		}
 
 		public override void OnDestroyView() {
-			// Only a bound service can have created an adapter, so the adapter is released only in
-			// that case.
-			if (_service != null) {
+			_activity.ServiceBinded -= OnServiceBinded;
+			// The adapter is released whenever one was created, even if the service has since been
+			// reported null.
+			if (_listAdapter != null) {
 				_service = null;
 				// Detaching first recycles the visible holders, which unhooks their status and
 				// exception handlers before the adapter goes away.
