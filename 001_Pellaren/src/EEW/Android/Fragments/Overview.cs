@@ -158,6 +158,7 @@ namespace Pellaren.EEW.Android.Fragments {
 		}
 		public void OnMenuClosed(IMenu menu) {
 			_statusBadge?.Dispose();
+			_statusBadge = null;
 		}
 		public bool OnMenuItemSelected(IMenuItem item) {
 			if (item == null) return false;
