@@ -193,6 +193,7 @@ namespace Android.App
     {
         static readonly Dictionary<Type, (Service Service, IBinder? Binder)> s_services = [];
         static int s_startId;
+        static readonly HashSet<IServiceConnection> s_bound = [];
 
         /// <summary>Set by the host to keep preferences and the device id between runs; else a temporary folder.</summary>
         public static string? DataFolder { get; set; }
@@ -248,6 +249,7 @@ namespace Android.App
         /// the queue, so after what the binding activity's launch posted (its first menu).</summary>
         public static bool BindService(Intent intent, IServiceConnection connection, Bind flags)
         {
+            lock (s_services) s_bound.Add(connection);
             Looper.MainLooper.PostOrRun(() => {
                 var service = Running(intent.Component);
                 IBinder? binder;
@@ -256,9 +258,18 @@ namespace Android.App
                     binder = service.OnBind(intent);
                     lock (s_services) s_services[intent.Component] = (service, binder);
                 }
-                Looper.MainLooper.PostOrRun(() => connection.OnServiceConnected(new ComponentName(intent.Component.FullName!), binder));
+                Looper.MainLooper.PostOrRun(() => {
+                    lock (s_services) if (!s_bound.Contains(connection)) return;
+                    connection.OnServiceConnected(new ComponentName(intent.Component.FullName!), binder);
+                });
             });
             return true;
+        }
+
+        /// <summary>An unbound connection gets no callback; a started service keeps running.</summary>
+        public static void UnbindService(IServiceConnection connection)
+        {
+            lock (s_services) s_bound.Remove(connection);
         }
 
         public static void StopService(Service service)

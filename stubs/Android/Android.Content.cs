@@ -25,6 +25,7 @@ namespace Android.Content
         public ComponentName? StartService(Intent service) => ActivityThread.StartService(service);
         public ComponentName? StartForegroundService(Intent service) => ActivityThread.StartService(service);
         public bool BindService(Intent service, IServiceConnection conn, Bind flags) => ActivityThread.BindService(service, conn, flags);
+        public void UnbindService(IServiceConnection conn) => ActivityThread.UnbindService(conn);
         public Java.Lang.Object? GetSystemService(string name) => name == NotificationService ? NotificationManager.Instance : null;
 
         public TypedArray ObtainStyledAttributes(IAttributeSet? set, int[] attrs, int defStyleAttr, int defStyleRes) => new(set, attrs);

@@ -99,6 +99,8 @@ public class MainActivity :
 
         PreferenceManager.GetDefaultSharedPreferences(ApplicationContext)!
             .UnregisterOnSharedPreferenceChangeListener(SharedSettings.Instance);
+
+        ApplicationContext!.UnbindService(this);
     }
 
     WorkerService? _service;
