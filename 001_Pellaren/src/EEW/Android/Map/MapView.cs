@@ -212,6 +212,7 @@ namespace Pellaren.EEW.Android.Map {
 				Scale = boundingBox.Height;
 			else
 				Scale = boundingBox.Width * canvas.Height / canvas.Width;
+			if (canvas.Width >= canvas.Height) Scale *= (float)canvas.Width / canvas.Height;
 			// The 1.2 factor adds a 20% margin. The .01 floor keeps a tiny or single-point box
 			// from zooming to the limit.
 			Scale *= 1.2f;
