@@ -243,6 +243,7 @@ namespace Pellaren.EEW.Android {
 		/// </summary>
 		public override void OnDestroy() {
 			base.OnDestroy();
+			if (Instance == this) Instance = null;
 			_cts.Cancel();
 			_tts?.Dispose();
 			if (OperatingSystem.IsAndroidVersionAtLeast(24))
@@ -280,19 +281,31 @@ namespace Pellaren.EEW.Android {
 				_worker.AddWorker(_nowQuakeCENCIntWorker = new(new("wss://api-cencint-public.nowquake.cn/websocket")));
 
 			// CWA Open Data A0014-001
-			if (ShouldBuildWorker(pref, "event_sources_cwa_e_a0014_001", false, modified, _cwa14Worker))
+			if (ShouldBuildWorker(
+					pref.GetBoolean("event_sources_cwa_e_a0014_001", false),
+					modified == "event_sources_cwa_e_a0014_001" || modified == "event_sources_cwa_token",
+					_cwa14Worker,
+					modified == "event_sources_cwa_token"))
 				_worker.AddWorker(_cwa14Worker = new(
 					new("https://opendata.cwa.gov.tw/api/v1/rest/datastore/E-A0014-001"),
 					bearerToken, 1440, 17280));
 
 			// CWA Open Data A0015-001
-			if (ShouldBuildWorker(pref, "event_sources_cwa_e_a0015_001", false, modified, _cwa15Worker))
+			if (ShouldBuildWorker(
+					pref.GetBoolean("event_sources_cwa_e_a0015_001", false),
+					modified == "event_sources_cwa_e_a0015_001" || modified == "event_sources_cwa_token",
+					_cwa15Worker,
+					modified == "event_sources_cwa_token"))
 				_worker.AddWorker(_cwa15Worker = new(
 					new("https://opendata.cwa.gov.tw/api/v1/rest/datastore/E-A0015-001"),
 					bearerToken, 10, 1440));
 
 			// CWA Open Data A0016-001
-			if (ShouldBuildWorker(pref, "event_sources_cwa_e_a0016_001", false, modified, _cwa16Worker))
+			if (ShouldBuildWorker(
+					pref.GetBoolean("event_sources_cwa_e_a0016_001", false),
+					modified == "event_sources_cwa_e_a0016_001" || modified == "event_sources_cwa_token",
+					_cwa16Worker,
+					modified == "event_sources_cwa_token"))
 				_worker.AddWorker(_cwa16Worker = new(
 					new("https://opendata.cwa.gov.tw/api/v1/rest/datastore/E-A0016-001"),
 					bearerToken, 10, 1440));
@@ -593,9 +606,9 @@ namespace Pellaren.EEW.Android {
 			// every preference change would restart all sources.
 			if (!isModified)
 				return false;
-			// forceRestart is for sources whose worker type or address depends on the changed key
-			// (USGS format, GlobalQuake host or port), so the old instance is stopped and the
-			// caller builds a new one.
+			// forceRestart is for sources whose worker type, address or token depends on the
+			// changed key (USGS format, GlobalQuake host or port, CWA token), so the old instance
+			// is stopped and the caller builds a new one.
 			if (forceRestart)
 			{
 				_worker.StopWorker(worker, true);
