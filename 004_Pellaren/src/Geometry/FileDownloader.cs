@@ -97,7 +97,7 @@ namespace Geometry
                 if (directory == null) throw new IOException();
                 directory.Create();
                 using (var res = await client.GetAsync(GetSourceUri(), cancellationToken).ConfigureAwait(true))
-                using (var stream = await res.Content.ReadAsStreamAsync().ConfigureAwait(true))
+                using (var stream = await res.EnsureSuccessStatusCode().Content.ReadAsStreamAsync().ConfigureAwait(true))
                 using (var fs = fi.Open(FileMode.Create, FileAccess.Write))
                 {
                     await stream.CopyToAsync(fs, cancellationToken).ConfigureAwait(true);
