@@ -122,14 +122,14 @@ namespace Geometry {
 			GeoPoint last = default;
 			foreach (var i in coordinates) {
 				var cur = i.ToProjected(325545896 + ConstantHolder.Int808);
-				var curRect = SKRect.Create(GeoPoint.ConvertToSKPoint(cur), SKSize.Empty);
+				var curRect = SKRect.Create(cur.ToSKPoint(), SKSize.Empty);
 				if (!boundingBox_.HasValue) {
-					to.MoveTo(GeoPoint.ConvertToSKPoint(cur));
-					anchor = GeoPoint.ConvertToSKPoint(cur);
+					to.MoveTo(cur.ToSKPoint());
+					anchor = cur.ToSKPoint();
 					boundingBox_ = curRect;
 				}
 				else {
-					to.LineTo(GeoPoint.ConvertToSKPoint(cur));
+					to.LineTo(cur.ToSKPoint());
 					double diffX = cur.X - last.X;
 					double diffY = cur.Y - last.Y;
 					var curLen = Math.Sqrt(diffX * diffX + diffY * diffY);
@@ -142,7 +142,7 @@ namespace Geometry {
 				while (queue.TryPeek(out var front) && lastLen + front.curLen < length / ConstantHolder.Double920) {
 					queue.Dequeue();
 					lastLen += front.curLen;
-					anchor = GeoPoint.ConvertToSKPoint(front.cur);
+					anchor = front.cur.ToSKPoint();
 				}
 				last = cur;
 			}
