@@ -64,12 +64,13 @@ namespace Geometry {
 				// share one value, and all of them are removed.
 				for (int i = _buffer.Count - 1; i >= 0; i--) {
 					var slot = _buffer[i];
-					if (slot.Index.Wrapped() != value.Source) continue;
+					if (slot.Index.Wrapped() != value.Source || !ReferenceEquals(slot.Value, value)) continue;
 					OnTileRemoved(slot);
 					_buffer.RemoveAt(i);
 				}
 				value.Dispose();
-				_bufferedValues.Remove(value.Source);
+				if (_bufferedValues.TryGetValue(value.Source, out var current) && ReferenceEquals(current, value))
+					_bufferedValues.Remove(value.Source);
 			}
 		}
 		void RemoveValueFromBacklogs(TileNode<T> slot) {
@@ -100,9 +101,9 @@ namespace Geometry {
 			// The increment comes first so the slot is reserved atomically. With MaxConcurrent 4
 			// and four running, a fifth value makes the count 5, is queued, and starts when one
 			// finishes.
-			if (Interlocked.Increment(ref _currentConcurrency) <= MaxConcurrent) RunLoading(value);
-			else lock (_concBacklog) {
-				_concBacklog.AddLast(value);
+			lock (_concBacklog) {
+				if (Interlocked.Increment(ref _currentConcurrency) <= MaxConcurrent) RunLoading(value);
+				else _concBacklog.AddLast(value);
 			}
 		}
 		void RunLoading(T value) {
