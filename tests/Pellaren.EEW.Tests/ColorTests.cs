@@ -32,6 +32,8 @@ public class ColorTests {
 		Assert.Equal(mapping.From(1.0625f).ToSrgb(), colors.From("Intensity:JMA", "5+").ToSrgb());
 		Assert.Equal(mapping.From(0.9f).ToSrgb(), ((ISeverityColorMapping)colors).From(0.9f).ToSrgb());
 		Assert.Equal(colors.From("Magnitude", 6f).ToSrgb(), new WrappedColorScheme(colors).From("Magnitude", 6f, new SrgbColor(0, 0, 0)).ToSrgb());
+		// The SREV scheme's own tsunami height bands are opaque.
+		Assert.Equal(System.Drawing.Color.FromArgb(0xF1, 0xDE, 0x2F), new SREVColorScheme().From("TsunamiHeight", 0.5f).ToSrgb());
 	}
 
 	[Fact]

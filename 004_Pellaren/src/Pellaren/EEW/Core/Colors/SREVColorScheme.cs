@@ -169,10 +169,10 @@ public class SREVColorScheme : IColorScheme, ISeverityColorMapping
 	/// Bands are closed at the top, so exactly 1 and exactly 3 take the lower band's colour.
 	/// </summary>
 	public virtual Color FromTsunamiHeight(float h) => h < 0 ? Color.Gray :
-		h < 0.2f ? Color.FromArgb(0x7CC3FF) :
-		h <= 1 ? Color.FromArgb(0xF1DE2F) :
-		h <= 3 ? Color.FromArgb(0xED291B) :
-		Color.FromArgb(0xC125ED);
+		h < 0.2f ? Color.FromArgb(0x7C, 0xC3, 0xFF) :
+		h <= 1 ? Color.FromArgb(0xF1, 0xDE, 0x2F) :
+		h <= 3 ? Color.FromArgb(0xED, 0x29, 0x1B) :
+		Color.FromArgb(0xC1, 0x25, 0xED);
 	/// <summary>
 	/// Blends linearly between neighbouring keys after clamping to the table. For example, 2.5
 	/// gives the midpoint of keys 2 and 3.
