@@ -4,9 +4,9 @@ using Xunit;
 namespace Pellaren.EEW.Tests;
 
 public class MapTileTests {
-	private sealed class PngHolder(MapTileIndex index) : MapTileBitmapHolder(index) {
+	private sealed class PngHolder(MapTileIndex index, string suffix) : MapTileBitmapHolder(index) {
 		public byte[]? Bitmap { get; private set; }
-		protected override Uri GetUri() => new($"https://services.arcgisonline.com/arcgis/rest/services/Ocean/World_Ocean_Base/MapServer/tile/{Index.Z}/{Index.NY}/{Index.NX}");
+		protected override Uri GetUri() => new($"https://services.arcgisonline.com/arcgis/rest/services/Ocean/World_Ocean_Base/MapServer/tile/{Index.Z}/{Index.NY}/{Index.NX}{suffix}");
 		protected override async Task LoadBitmap(FileInfo file, CancellationToken cancellationToken) {
 			var bytes = await File.ReadAllBytesAsync(file.FullName, cancellationToken);
 			Assert.Equal([0x89, (byte)'P', (byte)'N', (byte)'G'], bytes[..4]);
@@ -14,8 +14,9 @@ public class MapTileTests {
 		}
 	}
 
-	private sealed class PngTiles(string cacheDir) : MapTileCacheManager<PngHolder> {
-		protected override PngHolder CreateBitmapHolder(MapTileIndex index) => new(index);
+	/// <param name="suffix">Appended to each tile's address; the endpoint stand-in answers 404 to one it does not know.</param>
+	private sealed class PngTiles(string cacheDir, string suffix = "") : MapTileCacheManager<PngHolder> {
+		protected override PngHolder CreateBitmapHolder(MapTileIndex index) => new(index, suffix);
 		protected override string GetCacheFilePath(MapTileIndex index) => Path.Combine(cacheDir, $"{index.Z}/{index.NX}/{index.NY}");
 	}
 
@@ -41,6 +42,20 @@ public class MapTileTests {
 
 		Assert.True(File.Exists(Path.Combine(cacheDir, "2/2/1")));
 		Assert.Equal([(1, 0, 2), (2, 0, 2), (1, 1, 2), (2, 1, 2)], tiles.ActiveTiles.Where(t => t.Index.Z == 2).Select(t => (t.Index.X, t.Index.Y, t.Index.Z)));
+		Directory.Delete(cacheDir, true);
+	}
+
+	[Fact]
+	public async Task AnErrorAnswerIsNotKeptAsACachedTile() {
+		var cacheDir = Directory.CreateTempSubdirectory().FullName;
+		using var tiles = new PngTiles(cacheDir, ".missing");
+
+		tiles.MoveTo(new(0, 0, 0), new(1, 1, 0));
+		// A failed tile leaves the active tiles.
+		for (var i = 0; i < 500 && tiles.ActiveTiles.Count > 0; i++) await Task.Delay(20);
+
+		Assert.Empty(tiles.ActiveTiles);
+		Assert.False(File.Exists(Path.Combine(cacheDir, "0/0/0")));
 		Directory.Delete(cacheDir, true);
 	}
 }

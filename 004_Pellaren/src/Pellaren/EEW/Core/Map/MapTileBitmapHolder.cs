@@ -57,6 +57,7 @@ namespace Pellaren.EEW.Core.Map {
 				// Creates the cache directory if missing; an existing directory is left as it is.
 				dir.Create();
 				using var response = await httpClient.GetAsync(GetUri(), cancellationToken);
+				response.EnsureSuccessStatusCode();
 				using var stream = await response.Content.ReadAsStreamAsync(cancellationToken);
 				using var outputFile = file.Open(FileMode.Create, FileAccess.ReadWrite);
 				await stream.CopyToAsync(outputFile, cancellationToken);
