@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
 namespace Pellaren.EEW.Core {
-	public class WorkerStatus {
+	public class WorkerStatus : INotifyPropertyChanged {
 		public event PropertyChangedEventHandler? PropertyChanged;
 		protected bool SetProperty<T>(ref T field, T value, [CallerMemberName] string propertyName = "") {
 			// Unchanged values raise no PropertyChanged and return false.
