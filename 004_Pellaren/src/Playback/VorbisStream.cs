@@ -36,9 +36,9 @@ sealed partial class VorbisAudioStream : AudioStream
 
 	protected override long SeekFrameInternal(long offset, SeekOrigin origin)
 	{
-		// The frame offset is scaled by channel count, so frame 100 of a stereo source becomes
-		// 200.
-		_reader.SeekTo(offset * Format.Channels, origin);
+		// The frame offset is passed unscaled, as the reader counts position in per-channel
+		// frames.
+		_reader.SeekTo(offset, origin);
 		return _reader.SamplePosition;
 	}
 
