@@ -49,7 +49,7 @@ namespace Pellaren.EEW.CWAOpenData {
 			try {
 				val = JsonSerializer.Deserialize(ref reader, SerializerContext.Default.CWAResult);
 			}
-			catch (InvalidDataException) {
+			catch (JsonException) {
 				var ret = new List<byte[]>();
 				ret.Add(new byte[length]);
 				Array.Copy(buffer, ret[0], length);
