@@ -10,7 +10,7 @@ namespace Pellaren.EEW.CWAOpenData {
 	/// </summary>
 	class NonstandardDateTimeJsonConverter : JsonConverter<DateTimeOffset> {
 		public override DateTimeOffset Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options) {
-			return Model.CWAReport.ParseOffset(Encoding.UTF8.GetString(reader.ValueSpan));
+			return Model.CWAReport.ParseOffset(reader.GetString());
 		}
 
 		public override void Write(Utf8JsonWriter writer, DateTimeOffset value, JsonSerializerOptions options) {
