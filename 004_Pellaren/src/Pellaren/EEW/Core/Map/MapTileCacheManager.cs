@@ -75,12 +75,13 @@ namespace Pellaren.EEW.Core.Map {
 			lock (m_activeTiles) {
 				for (int i = m_activeTiles.Count - 1; i >= 0; i--) {
 					var tile = m_activeTiles[i];
-					if (tile.Index.Normalized() != bitmapHolder.Index) continue;
+					if (tile.Index.Normalized() != bitmapHolder.Index || !ReferenceEquals(tile.BitmapHolder, bitmapHolder)) continue;
 					OnTileDestroyed(tile);
 					m_activeTiles.RemoveAt(i);
 				}
 				bitmapHolder.Dispose();
-				_cache.Remove(bitmapHolder.Index);
+				if (_cache.TryGetValue(bitmapHolder.Index, out var current) && ReferenceEquals(current, bitmapHolder))
+					_cache.Remove(bitmapHolder.Index);
 			}
 		}
 
@@ -95,11 +96,11 @@ namespace Pellaren.EEW.Core.Map {
 
 			// With the default limit of 4, a fifth load started before any finishes goes to the
 			// queue.
-			if (Interlocked.Increment(ref _activeTaskCount) <= MaximumConcurrency)
-				StartBitmapLoadingTask(bitmapHolder);
-			else lock (_queue) {
-					_queue.AddLast(bitmapHolder);
-				}
+			lock (_queue) {
+				if (Interlocked.Increment(ref _activeTaskCount) <= MaximumConcurrency)
+					StartBitmapLoadingTask(bitmapHolder);
+				else _queue.AddLast(bitmapHolder);
+			}
 		}
 
 		private void StartBitmapLoadingTask(T bitmapHolder) {
