@@ -37,7 +37,7 @@ public class MasterMapPoiProvider : IMapPoiProvider {
 				// A non-dynamic child's box replaces everything gathered so far instead of joining
 				// it. Only dynamic children are unioned onto it, so the result ends with the last
 				// static box widened by the dynamic ones after it.
-				ret = ret is not RectangleF _ret || !poi.IsDynamic ? aabb : MapTileUtils.UnionTileAABBs(_ret, aabb);
+				ret = ret is not RectangleF current || !poi.IsDynamic ? aabb : MapTileUtils.UnionTileAABBs(current, aabb);
 			}
 			return ret;
 		}
@@ -68,7 +68,7 @@ public class MapPoiProvider : IMapPoiProvider, IDisposable {
 				// Unlike the master provider, every child box is unioned here. Null children and
 				// children without bounds are skipped, and the result stays null when no child has
 				// bounds.
-				ret = ret is not RectangleF _ret ? aabb : MapTileUtils.UnionTileAABBs(_ret, aabb);
+				ret = ret is not RectangleF current ? aabb : MapTileUtils.UnionTileAABBs(current, aabb);
 			}
 			return ret;
 		}
@@ -169,23 +169,23 @@ public class MapHypocenterProvider : IMapPoiProvider, IDisposable {
 		var pos = _point.ToVector2() * baseScale;
 		float strokeWidth = scale * _width, halfStrokeWidth = strokeWidth / 2;
 		_paint.StrokeWidth = strokeWidth;
-		float ss = scale * .006f;
+		float outlineWidth = scale * .006f;
 		float l = scale * _size;
 		if (_isLowQuality) {
 			_paint.SetStyle(Paint.Style.Stroke);
 			canvas.DrawCircle(pos.X, pos.Y, l, _paint);
-			_strokePaint.StrokeWidth = ss / 2;
+			_strokePaint.StrokeWidth = outlineWidth / 2;
 			_strokePaint.SetStyle(Paint.Style.Stroke);
 			// The two thin white rings sit just inside and just outside the coloured ring.
-			canvas.DrawCircle(pos.X, pos.Y, l - halfStrokeWidth - ss / 4, _strokePaint);
-			canvas.DrawCircle(pos.X, pos.Y, l + halfStrokeWidth + ss / 4, _strokePaint);
+			canvas.DrawCircle(pos.X, pos.Y, l - halfStrokeWidth - outlineWidth / 4, _strokePaint);
+			canvas.DrawCircle(pos.X, pos.Y, l + halfStrokeWidth + outlineWidth / 4, _strokePaint);
 		}
 		else {
 			// The filled cross marker is drawn thinner than the low-quality ring.
 			strokeWidth *= .7f;
 			halfStrokeWidth *= .7f;
 			_path.Reset();
-			bool p = false;
+			bool started = false;
 			// Each pass adds one diagonal arm. si and ci pick the corner signs (+,-), (-,-),
 			// (-,+), (+,+), and the arms meet at points strokeWidth away from the centre. Together
 			// they trace a single closed outline of an X.
@@ -193,8 +193,8 @@ public class MapHypocenterProvider : IMapPoiProvider, IDisposable {
 				float si = (i == 0 || i == 3) ? 1 : -1, ci = (i == 2 || i == 3) ? 1 : -1;
 				float px = pos.X + l * si, py = pos.Y + l * ci;
 				float x = px - halfStrokeWidth * ci, y = py + halfStrokeWidth * si;
-				if (!p) {
-					p = true;
+				if (!started) {
+					started = true;
 					_path.MoveTo(x, y);
 				}
 				else {
@@ -228,7 +228,7 @@ public class MapHypocenterProvider : IMapPoiProvider, IDisposable {
 			else {
 				canvas.ClipPath(_path, Region.Op.Difference!);
 			}
-			_strokePaint.StrokeWidth = ss;
+			_strokePaint.StrokeWidth = outlineWidth;
 			_strokePaint.SetStyle(Paint.Style.Stroke);
 			canvas.DrawPath(_path, _strokePaint);
 			canvas.Restore();
@@ -390,18 +390,18 @@ public class MapStyledPoiAreaProvider : IMapPoiProvider, IDisposable {
 		ArgumentNullException.ThrowIfNull(polygon);
 		List<List<PointF>> vertices = [];
 		foreach (var subpolygon in polygon) {
-			List<PointF> _list = [];
+			List<PointF> tileVertices = [];
 			foreach (var vertex in subpolygon) {
-				PointF vertex2 = MapTileUtils.WorldToTilePos(vertex, 0);
-				_list.Add(vertex2);
+				PointF tileVertex = MapTileUtils.WorldToTilePos(vertex, 0);
+				tileVertices.Add(tileVertex);
 				if (m_aabb is RectangleF aabb) {
-					m_aabb = MapTileUtils.UnionTileAABBs(aabb, new RectangleF(vertex2, SizeF.Empty));
+					m_aabb = MapTileUtils.UnionTileAABBs(aabb, new RectangleF(tileVertex, SizeF.Empty));
 				}
 				else {
-					m_aabb = new(vertex2, SizeF.Empty);
+					m_aabb = new(tileVertex, SizeF.Empty);
 				}
 			}
-			vertices.Add(_list);
+			vertices.Add(tileVertices);
 		}
 		_vertices.Add(vertices);
 	}
@@ -429,12 +429,12 @@ public class MapStyledPoiAreaProvider : IMapPoiProvider, IDisposable {
 		ArgumentNullException.ThrowIfNull(polygon);
 		var path = new Path();
 		foreach (var subpolygon in polygon) {
-			bool p = false;
+			bool started = false;
 			foreach (var vertex in subpolygon) {
 				Vector2 pos = vertex.ToVector2() * baseScale;
-				if (!p) {
+				if (!started) {
 					path.MoveTo(pos.X, pos.Y);
-					p = true;
+					started = true;
 				}
 				else {
 					path.LineTo(pos.X, pos.Y);
