@@ -25,18 +25,18 @@ namespace Pellaren.EEW.Colors {
 		private static Color OkLabToSrgb(int A,
 			float L, float a, float b
 		) {
-			var c = L + +.3963377774f * a + +.2158037573f * b;
-			var h = L + -.1055613458f * a + -.0638541728f * b;
-			var l = L + -.0894841775f * a + -1.2914855480f * b;
+			var lRoot = L + +.3963377774f * a + +.2158037573f * b;
+			var mRoot = L + -.1055613458f * a + -.0638541728f * b;
+			var sRoot = L + -.0894841775f * a + -1.2914855480f * b;
 			// Cubing undoes the cube root in OKLab and gives linear LMS values before the matrix
 			// to linear sRGB.
-			var m = c * c * c;
-			var n = h * h * h;
-			var o = l * l * l;
+			var lLinear = lRoot * lRoot * lRoot;
+			var mLinear = mRoot * mRoot * mRoot;
+			var sLinear = sRoot * sRoot * sRoot;
 			return Color.FromArgb(A,
-				LinearSrgbToSrgb(+4.0767416621f * m + -3.3077115913f * n + +.2309699292f * o),
-				LinearSrgbToSrgb(-1.2684380046f * m + +2.6097574011f * n + -.3413193965f * o),
-				LinearSrgbToSrgb(-0.0041960863f * m + -.7034186147f * n + +1.7076147010f * o));
+				LinearSrgbToSrgb(+4.0767416621f * lLinear + -3.3077115913f * mLinear + +.2309699292f * sLinear),
+				LinearSrgbToSrgb(-1.2684380046f * lLinear + +2.6097574011f * mLinear + -.3413193965f * sLinear),
+				LinearSrgbToSrgb(-0.0041960863f * lLinear + -.7034186147f * mLinear + +1.7076147010f * sLinear));
 		}
 		private static int LinearSrgbToSrgb(float c) {
 			var ab = MathF.Abs(c);

@@ -8,7 +8,7 @@ namespace Pellaren.EEW.FERegion {
 		/// <inheritdoc/>
 		public string Name(double lat, double lon, ref CultureInfo culture, ref int specificity) {
 			// Specificity is always 3 here, whether or not a macroregion is prepended.
-			specificity = 3;
+			specificity = (int)Report.LocationSpecificity.Region;
 			return FERegionLookup.Instance.LookupLongName(lat, lon, ref culture);
 		}
 	}

@@ -8,7 +8,7 @@ namespace Pellaren.EEW.FERegion {
 		/// <inheritdoc/>
 		public string Name(double lat, double lon, ref CultureInfo culture, ref int specificity) {
 			// Specificity is always 3, the same as for the long namer.
-			specificity = 3;
+			specificity = (int)Report.LocationSpecificity.Region;
 			return FERegionLookup.Instance.LookupName(lat, lon, ref culture);
 		}
 	}

@@ -22,10 +22,10 @@ namespace Pellaren.EEW.Report {
 		/// The great-circle distance between the two epicentres (haversine).
 		/// </summary>
 		private double DistanceKm(HypocenterGroupKey k) {
-			const double r = Math.PI / 180;
-			var dLat = (k.Latitude - Latitude) * r;
-			var dLon = (k.Longitude - Longitude) * r;
-			var a = Math.Pow(Math.Sin(dLat / 2), 2) + Math.Cos(Latitude * r) * Math.Cos(k.Latitude * r) * Math.Pow(Math.Sin(dLon / 2), 2);
+			const double radiansPerDegree = Math.PI / 180;
+			var dLat = (k.Latitude - Latitude) * radiansPerDegree;
+			var dLon = (k.Longitude - Longitude) * radiansPerDegree;
+			var a = Math.Pow(Math.Sin(dLat / 2), 2) + Math.Cos(Latitude * radiansPerDegree) * Math.Cos(k.Latitude * radiansPerDegree) * Math.Pow(Math.Sin(dLon / 2), 2);
 			return 2 * EarthRadiusKm * Math.Asin(Math.Sqrt(a));
 		}
 	}

@@ -74,16 +74,16 @@ namespace Pellaren.Common.Font {
 				if (file != null) {
 					var enumerator = file.GetEnumerator();
 					while (enumerator.MoveNext()) {
-						Typeface typefaceNN;
+						Typeface typeface;
 						try {
-							typefaceNN = enumerator.Current;
+							typeface = enumerator.Current;
 						}
 						catch (InvalidOperationException) {
 							// A face that fails to parse is skipped, and later faces in the same
 							// collection are still returned.
 							continue;
 						}
-						yield return typefaceNN;
+						yield return typeface;
 					}
 					// Each Typeface is fully read before it is yielded, so closing here does not
 					// affect faces already returned.

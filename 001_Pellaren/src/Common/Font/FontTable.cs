@@ -107,8 +107,7 @@ namespace Pellaren.Common.Font {
 		/// <inheritdoc />
 		public override TableDirectory GetSubTable(uint item) {
 			// Constructing the directory seeks the shared reader away from this header.
-			var offset = item;
-			return new TableDirectory(Reader, offset);
+			return new TableDirectory(Reader, item);
 		}
 	}
 

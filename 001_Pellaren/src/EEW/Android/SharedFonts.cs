@@ -23,7 +23,7 @@ internal static class SharedFonts
 
         _manager = new();
         // One list is shared by the three Hong Kong and Cantonese cultures.
-        List<string> hanNames = ["Noto Sans CJK HK", "Noto Sans HK"];
+        List<string> hongKongFontNames = ["Noto Sans CJK HK", "Noto Sans HK"];
         // Names are tried in order, and the first one that is found and builds wins.
         _fontMap = new() {
             [CultureInfo.InvariantCulture] = ["Noto Sans", "Roboto"],
@@ -35,9 +35,9 @@ internal static class SharedFonts
                 "Noto Sans CJK TC", "Noto Sans TC",
                 "Noto Sans CJK Traditional Chinese", "Noto Sans Traditional Chinese",
                 "Noto Sans CJK T Chinese", "Noto Sans T Chinese", "Noto Sans T Chinese Regular"],
-            [SharedCultures.Get("yue")] = hanNames,
-            [SharedCultures.Get("zh-HK")] = hanNames,
-            [SharedCultures.Get("zh-Hant-HK")] = hanNames,
+            [SharedCultures.Get("yue")] = hongKongFontNames,
+            [SharedCultures.Get("zh-HK")] = hongKongFontNames,
+            [SharedCultures.Get("zh-Hant-HK")] = hongKongFontNames,
             [SharedCultures.Get("ja")] = [
                 "Noto Sans CJK JP", "Noto Sans JP",
                 "Noto Sans CJK Japanese", "Noto Sans Japanese",

@@ -103,13 +103,13 @@ namespace Pellaren.EEW.Android {
 		public ISeverityScheme SeverityScheme { get; private set; } = DefaultSeverityScheme.Instance;
 		public ISeverityColorMapping SeverityColorMapping { get; private set; } = DefaultSeverityColorMapping.Instance;
 		public IColorScheme ColorScheme { get; private set; } = new SeverityBasedColorScheme(DefaultSeverityScheme.Instance, DefaultSeverityColorMapping.Instance);
-		public ISubColorScheme BorderColorScheme { get; private set; } = new WrappedColorScheme(new SeverityBasedColorScheme(DefaultSeverityScheme.Instance, new DefaultSeverityColorMapping(0.75f)));
+		public ISubColorScheme BorderColorScheme { get; private set; } = new WrappedColorScheme(new SeverityBasedColorScheme(DefaultSeverityScheme.Instance, DefaultSeverityColorMapping.SecondaryInstance));
 		public ISubColorScheme TextColorScheme { get; private set; } = new DefaultTextColorScheme(Color.White, Color.Black, 0.5f);
 
 		private float _colorMultiplier;
 
-		private readonly int _infoLocationSpecificity = 3;
-		private readonly int _ttsLocationSpecificity = 3;
+		private readonly int _infoLocationSpecificity = (int)LocationSpecificity.Region;
+		private readonly int _ttsLocationSpecificity = (int)LocationSpecificity.Region;
 
 		private readonly LocationNamer _locationNamer = new();
 
@@ -124,8 +124,7 @@ namespace Pellaren.EEW.Android {
 
 		public bool NameLocation(double lat, double lon, CultureInfo localCulture, ref CultureInfo targetCulture, out string name) {
 			int specificity = _ttsLocationSpecificity;
-			bool res = _locationNamer.Name(lat, lon, localCulture, ref targetCulture, out name, ref specificity);
-			return res;
+			return _locationNamer.Name(lat, lon, localCulture, ref targetCulture, out name, ref specificity);
 		}
 
 		private bool _init;

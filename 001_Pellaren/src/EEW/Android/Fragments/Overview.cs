@@ -351,12 +351,12 @@ namespace Pellaren.EEW.Android.Fragments {
 		}
 
 		sealed class BottomSheetCallback : BottomSheetBehavior.BottomSheetCallback {
-			public override void OnSlide(View bottomSheet, float newState) {
+			public override void OnSlide(View bottomSheet, float slideOffset) {
 				// The background alpha follows the slide offset. An offset of 1 gives 255 (opaque)
 				// and 0.5 gives 127.
-				bottomSheet.Background.Alpha = (int)(newState * 0xff);
+				bottomSheet.Background.Alpha = (int)(slideOffset * 0xff);
 			}
-			public override void OnStateChanged(View p0, int p1) { }
+			public override void OnStateChanged(View bottomSheet, int newState) { }
 		}
 
 		/// <summary>
@@ -525,8 +525,7 @@ namespace Pellaren.EEW.Android.Fragments {
 
 			public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position) {
 				if (holder is not ReportGroupViewHolder gholder) return;
-				var item = this[position];
-				gholder.SetGroup(item);
+				gholder.SetGroup(this[position]);
 			}
 			public override RecyclerView.ViewHolder OnCreateViewHolder(global::Android.Views.ViewGroup parent, int viewType) {
 				return new ReportGroupViewHolder(_fragment, _fragment.LayoutInflater.Inflate(Resource.Layout.report_group_item, parent, false));
@@ -712,8 +711,7 @@ namespace Pellaren.EEW.Android.Fragments {
 			public abstract ReportViewModel this[int position] { get; }
 			public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position) {
 				if (holder is not ReportViewHolder vholder) return;
-				var item = this[position];
-				vholder.SetViewModel(item);
+				vholder.SetViewModel(this[position]);
 			}
 		}
 
@@ -924,8 +922,7 @@ namespace Pellaren.EEW.Android.Fragments {
 
 			public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position) {
 				if (holder is not ReportUnitViewHolder vholder) return;
-				var item = this[position];
-				vholder.Set(item);
+				vholder.Set(this[position]);
 			}
 		}
 

@@ -41,7 +41,7 @@ namespace Pellaren.EEW.Android.Fragments
 				descTextView.Visibility = ViewStates.Gone;
 			else descTextView.Text = desc;
 
-			var ab = ((AppCompatActivity)Activity!).SupportActionBar!;
+			var actionBar = ((AppCompatActivity)Activity!).SupportActionBar!;
 			string? title;
 			// Any report type not listed falls back to the localized generic report label.
 			switch (report) {
@@ -53,7 +53,7 @@ namespace Pellaren.EEW.Android.Fragments
 				case JMAEarthquake: title = "JMA 地震情報"; break;
 				default: title = Context!.GetString(Resource.String.label_quake_report); break;
 			}
-			ab.Title = title;
+			actionBar.Title = title;
 
 			return view;
 		}

@@ -6,8 +6,6 @@ using AndroidX.Preference;
 using Java.Lang;
 using System.Collections.Generic;
 using System.Reflection;
-using AAndroidResource = Android.Resource;
-using AndroidResource = Pellaren.EEW.Android.Resource;
 
 namespace Pellaren.EEW.Android.Fragments
 {
@@ -53,7 +51,7 @@ namespace Pellaren.EEW.Android.Fragments
 		public override View OnCreateView(LayoutInflater inflater, ViewGroup? container, Bundle? savedInstanceState)
 		{
 			var view = base.OnCreateView(inflater, container, savedInstanceState)!;
-			view.SetBackgroundResource(AndroidResource.Drawable.rbg);
+			view.SetBackgroundResource(Resource.Drawable.rbg);
 			return view;
 		}
 

@@ -18,8 +18,7 @@ namespace Pellaren.EEW.Android.Map {
 		}
 
 		protected override async Task LoadBitmap(FileInfo file, CancellationToken cancellationToken) {
-			var bitmap = await BitmapFactory.DecodeFileAsync(file.FullName).ConfigureAwait(true);
-			Bitmap = bitmap;
+			Bitmap = await BitmapFactory.DecodeFileAsync(file.FullName).ConfigureAwait(true);
 			// A file that cannot be decoded is deleted before throwing, so the next load downloads
 			// it again instead of failing on the same cache entry.
 			if (Bitmap == null) {

@@ -72,8 +72,7 @@ namespace Pellaren.EEW.Android.Map {
 				for (int i = 0; i < e.PointerCount; i++) {
 					var pos = new Vector2(e.GetX(i), e.GetY(i));
 					var pos0 = _pointers[e.GetPointerId(i)];
-					var positionDeltaAbs = pos - pos0;
-					totalPositionDeltaAbs += positionDeltaAbs;
+					totalPositionDeltaAbs += pos - pos0;
 					totalCenter += pos;
 					totalCenter0 += pos0;
 				}
@@ -128,23 +127,21 @@ namespace Pellaren.EEW.Android.Map {
 		private void EnsureCacheManagerCreated() {
 			var externalCacheDir = Context!.ExternalCacheDir?.Path ?? Context.CacheDir!.Path;
 			if (_cacheManager is null) {
-				var path = externalCacheDir;
 				var urlTemplate = SharedSettings.Instance.MapTileSource switch {
 					"fan_studio" => "https://tilemap.fanstudio.tech/arcwob/{2}/{1}/{0}",
 					_ => "https://services.arcgisonline.com/arcgis/rest/services/Ocean/World_Ocean_Base/MapServer/tile/{2}/{1}/{0}",
 				};
-				_cacheManager = new MapTileCacheManager(path, "map", urlTemplate);
+				_cacheManager = new MapTileCacheManager(externalCacheDir, "map", urlTemplate);
 				// Tiles that finish loading request a redraw. PostInvalidate may be called off the
 				// UI thread.
 				_cacheManager.Updated += PostInvalidate;
 			}
 			if (_cacheManagerHillshade is null) {
-				var path = externalCacheDir;
 				var urlTemplate = SharedSettings.Instance.MapTileSource switch {
 					"fan_studio" => "https://tilemap.fanstudio.tech/arcwh/{2}/{1}/{0}",
 					_ => "https://services.arcgisonline.com/arcgis/rest/services/Elevation/World_Hillshade/MapServer/tile/{2}/{1}/{0}",
 				};
-				_cacheManagerHillshade = new MapTileCacheManager(path, "map_hillshade", urlTemplate);
+				_cacheManagerHillshade = new MapTileCacheManager(externalCacheDir, "map_hillshade", urlTemplate);
 				_cacheManagerHillshade.Updated += PostInvalidate;
 			}
 		}

@@ -112,11 +112,11 @@ namespace Pellaren.EEW.Android.Map {
 				lastTileVec = p0;
 			}
 			loc = ToTilePos(a);
-			var p02 = loc.ToVector2() * baseScale;
+			var ringStart = loc.ToVector2() * baseScale;
 			// Closes the ring back to its first point unless that last step would cross the
 			// antimeridian.
-			if (MathF.Abs(p02.X - lastTileVec.Value.X) < 0.5 * baseScale) {
-				_path.LineTo(p02.X, p02.Y);
+			if (MathF.Abs(ringStart.X - lastTileVec.Value.X) < 0.5 * baseScale) {
+				_path.LineTo(ringStart.X, ringStart.Y);
 			}
 			_paint.Color = color;
 			_paint.StrokeWidth = scale * width;
