@@ -25,10 +25,10 @@ namespace Pellaren.EEW.Core {
 						var t = key.GetType();
 						if (key is ISortableReportGroupKey skey) {
 							if (!_groupKeysByTypeSortable.TryGetValue(t, out var list)) _groupKeysByTypeSortable.Add(t, list = []);
-							var ski = new SortableGroupKeyReportPair(skey, model);
-							int idx = list.BinarySearch(ski);
+							var newPair = new SortableGroupKeyReportPair(skey, model);
+							int idx = list.BinarySearch(newPair);
 							if (idx < 0) idx = ~idx;
-							list.Insert(idx, ski);
+							list.Insert(idx, newPair);
 							// The list is sorted by key, so scanning outward from the insert point
 							// can stop at the first key that fails PreMatch on each side.
 							for (int i = idx - 1; i >= 0; i--) {

@@ -19,24 +19,24 @@ namespace Pellaren.EEW.Core {
 		/// <param name="lon">The longitude.</param>
 		/// <param name="query">The query culture.</param>
 		/// <param name="result">The effective culture.</param>
-		/// <param name="outName">The name.</param>
-		/// <param name="outPrecision">The precision flag.</param>
+		/// <param name="name">The name.</param>
+		/// <param name="specificity">The specificity of the name.</param>
 		/// <returns>Whether the name was changed.</returns>
-		public bool Name(double lat, double lon, CultureInfo query, [NotNull] ref CultureInfo? result, out string? outName, ref int outPrecision) {
+		public bool Name(double lat, double lon, CultureInfo query, [NotNull] ref CultureInfo? result, out string? name, ref int specificity) {
 			// Skips the lookup when the query culture already matches the current result culture,
 			// directly or through a coordinated pair. Precision is reset to 0 and nothing is
 			// renamed.
 			if (IsMatchedCultures(query, result)) {
-				outName = null;
-				outPrecision = 0;
+				name = null;
+				specificity = 0;
 				return false;
 			}
-			outName = Namer.Name(lat, lon, ref result, ref outPrecision);
-			if (outName == null) {
+			name = Namer.Name(lat, lon, ref result, ref specificity);
+			if (name == null) {
 				// Falls back to the generic UnknownLocation string. The result culture may change
 				// to that of the message set used.
 				using var r = CoreMessages.Generic(ref result);
-				outName = r.RootMessageStringSet.GetStringRequired("UnknownLocation");
+				name = r.RootMessageStringSet.GetStringRequired("UnknownLocation");
 			}
 			return true;
 		}

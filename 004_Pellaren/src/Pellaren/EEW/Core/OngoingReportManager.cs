@@ -60,10 +60,9 @@ namespace Pellaren.EEW.Core {
 					}
 				}
 				if (model.InvalidatedTime is DateTimeOffset invalidatedTime) {
-					var invalidTimeSpan = invalidatedTime - now;
 					// Reports that are already expired or have no invalidation time are never
 					// stored, though they still evict covered reports above.
-					if (invalidTimeSpan > TimeSpan.Zero) {
+					if (invalidatedTime - now > TimeSpan.Zero) {
 						// The list stays ordered by invalidation time, so RunAsync only has to
 						// check the head.
 						var insertIndex = _ongoingReports.BinarySearch(model, ReportViewModelInvalidatedTimeComparer.Instance);

@@ -126,13 +126,12 @@ namespace Pellaren.EEW.Core {
 		public DateTime LatestIssueTime => LatestReport.UtcIssueTime;
 		public DateTime LatestActiveTime {
 			get {
-				var utcIssueTime = LatestReport.UtcIssueTime;
 				// Active until the latest report's invalidation time, or only until its issue time
 				// when there is none.
 				if (LatestReport.InvalidatedTime is DateTimeOffset invalidatedTime) {
 					return invalidatedTime.UtcDateTime;
 				}
-				return utcIssueTime;
+				return LatestReport.UtcIssueTime;
 			}
 		}
 		public bool IsCanceled => LatestReport.RevisionKey?.IsCancellation ?? false;

@@ -57,12 +57,12 @@ namespace Pellaren.EEW.Core {
 			float m = 0;
 			// Bisects angle, assuming table values rise with it.
 			while (hi - lo > 0.0001f) {
-				float rlhi = lo + (hi - lo) / 2;
-				m = CalculateTime(table, depth, rlhi);
+				float mid = lo + (hi - lo) / 2;
+				m = CalculateTime(table, depth, mid);
 				if (float.IsNaN(m)) return float.NaN;
-				else if (m < distance) lo = rlhi;
-				else if (m > distance) hi = rlhi;
-				else return rlhi;
+				else if (m < distance) lo = mid;
+				else if (m > distance) hi = mid;
+				else return mid;
 			}
 			// Ending more than 0.5 short means the distance lies beyond the table.
 			if (distance - m > 0.5f) return float.NaN;

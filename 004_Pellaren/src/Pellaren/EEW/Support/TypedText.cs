@@ -14,13 +14,13 @@ public interface IBasicGenerator<out TOut> : IGenerator<TOut> {
 	/// The culture is passed by ref, so an implementation may replace the caller's CultureInfo
 	/// variable.
 	/// </summary>
-	TOut GenerateText(object context, ref CultureInfo cultureInfo);
+	TOut GenerateText(object value, ref CultureInfo cultureInfo);
 }
 
 /// <summary>
-/// TContext is limited to reference types, so param can be null.
+/// TContext is limited to reference types, so context can be null.
 /// </summary>
 public interface IContextualGenerator<TContext, out TOut> : IBasicGenerator<TOut>, IContextedGenerator<TContext, TOut> where TContext : class {
-	TOut GenerateWithContext(object context, TContext param, ref CultureInfo cultureInfo);
+	TOut GenerateWithContext(object value, TContext context, ref CultureInfo cultureInfo);
 }
 #endregion Main interfaces

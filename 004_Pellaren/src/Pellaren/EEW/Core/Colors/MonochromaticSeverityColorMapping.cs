@@ -23,10 +23,10 @@ namespace Pellaren.EEW.Core.Colors {
 			// Index 1 maps to the middle, 0 → 0.5 → L = √0.5 ≈ 0.707. Index 2 gives √((1 + 1 -
 			// e^-2) / 2) ≈ 0.97.
 			value -= 1;
-			var abs = value < 0;
-			if (abs) value = -value;
+			var negative = value < 0;
+			if (negative) value = -value;
 			var brightness = 1 - MathF.Exp(-2 * value);
-			if (abs) brightness = -brightness;
+			if (negative) brightness = -brightness;
 			brightness++;
 			brightness /= 2;
 			// The square root makes Lightness (L²) equal the linear value before the brightness

@@ -184,13 +184,13 @@ public class SREVColorScheme : IColorScheme, ISeverityColorMapping
 		// An exact integer returns the key unchanged, so no blend is attempted at the last key.
 		if (mi == v) return a[mi];
 		var ma = (int)MathF.Ceiling(v);
-		var mac = a[mi];
-		var mic = a[ma];
+		var lowColor = a[mi];
+		var highColor = a[ma];
 		var u = v - mi;
 		var t = 1 - u;
-		int r = (int)(mac.R * t + mic.R * u);
-		int g = (int)(mac.G * t + mic.G * u);
-		int b = (int)(mac.B * t + mic.B * u);
+		int r = (int)(lowColor.R * t + highColor.R * u);
+		int g = (int)(lowColor.G * t + highColor.G * u);
+		int b = (int)(lowColor.B * t + highColor.B * u);
 		return Color.FromArgb(r, g, b);
 	}
 }

@@ -253,8 +253,7 @@ namespace Pellaren.EEW.Core.Map {
 					for (int y = a_l.Y; y < b_l.Y; y++) {
 						// Indices stay unnormalized, so a tile past the date line keeps its own
 						// position while it shares the cached holder.
-						var index = new MapTileIndex(x, y, l);
-						LoadTile(index);
+						LoadTile(new MapTileIndex(x, y, l));
 					}
 				}
 			}
@@ -351,8 +350,7 @@ namespace Pellaren.EEW.Core.Map {
 		private void UnloadTilesInRegion(int ax, int ay, int bx, int by, int l) {
 			for (int x = ax; x < bx; x++) {
 				for (int y = ay; y < by; y++) {
-					var index = new MapTileIndex(x, y, l);
-					UnloadTile(index);
+					UnloadTile(new MapTileIndex(x, y, l));
 				}
 			}
 		}
@@ -369,8 +367,7 @@ namespace Pellaren.EEW.Core.Map {
 			int eIndex = m_activeTiles.BinarySearch(_dummyTile, TileZOrderComparer.Instance);
 			if (eIndex < 0) eIndex = ~eIndex;
 			for (int i = eIndex - 1; i >= sIndex; i--) {
-				var index = m_activeTiles[i].Index;
-				UnloadTile(index);
+				UnloadTile(m_activeTiles[i].Index);
 			}
 		}
 
