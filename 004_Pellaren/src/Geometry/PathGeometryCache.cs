@@ -39,9 +39,9 @@ namespace Geometry {
 	}
 
 	partial class PathProjector {
-		static PathProjector _active;
+		static PathProjector _instance;
 		public static PathProjector Instance {
-			get => _active ??= new PathProjector();
+			get => _instance ??= new PathProjector();
 		}
 
 		/// <summary>
@@ -106,7 +106,7 @@ namespace Geometry {
 			return path;
 		}
 
-		static readonly SimpleObjectPool<Queue<(GeoPoint cur, double curLen)>> QROBA_POOL = new(16);
+		static readonly SimpleObjectPool<Queue<(GeoPoint cur, double curLen)>> SEGMENT_QUEUE_POOL = new(16);
 
 		/// <summary>
 		/// Walks the projected points, adding one contour to the path and summing segment lengths.
@@ -114,7 +114,7 @@ namespace Geometry {
 		/// follows the line toward its midpoint.
 		/// </summary>
 		static void BuildGeometry(IEnumerable<Coordinates> coordinates, SKPath to, out SKPoint anchor, out SKRect boundingBox, out double length) {
-			var queue = QROBA_POOL.Rent();
+			var queue = SEGMENT_QUEUE_POOL.Rent();
 			anchor = new();
 			length = 0;
 			double lastLen = 0;
@@ -158,7 +158,7 @@ namespace Geometry {
 			// The queue is cleared before it goes back to the pool so a later rent starts empty;
 			// an empty input throws only after the queue is returned.
 			queue.Clear();
-			QROBA_POOL.Return(queue);
+			SEGMENT_QUEUE_POOL.Return(queue);
 			if (!boundingBox_.HasValue) throw new ArgumentException("Empty line-string");
 			boundingBox = boundingBox_.Value;
 		}
@@ -216,10 +216,10 @@ namespace Geometry {
 					boundingBox_ = boundingBox_0;
 				}
 				else if (length != ConstantHolder.Double1000) {
-					var winding = length_ / length;
+					var weight = length_ / length;
 					anchor = new SKPoint(
-						(float)((ConstantHolder.Double992 + winding) * anchor.X - winding * anchor_.X),
-						(float)((ConstantHolder.Double992 + winding) * anchor.Y - winding * anchor_.Y)
+						(float)((ConstantHolder.Double992 + weight) * anchor.X - weight * anchor_.X),
+						(float)((ConstantHolder.Double992 + weight) * anchor.Y - weight * anchor_.Y)
 					);
 					length -= length_;
 				}

@@ -126,7 +126,7 @@ namespace Geometry {
 		/// Disposes this instance.
 		/// </summary>
 		public void Dispose() {
-			Dispose2(true);
+			Dispose(true);
 			GC.SuppressFinalize(this);
 		}
 
@@ -137,7 +137,7 @@ namespace Geometry {
 		/// <see langword="true"/> to release both managed and unmanaged resources;
 		/// <see langword="false"/> to release only unmanaged resources.
 		/// </param>
-		protected virtual void Dispose2(bool disposing) {
+		protected virtual void Dispose(bool disposing) {
 			_httpClient.Dispose();
 			lock (_buffer) {
 				foreach (var (_, value) in _bufferedValues) value.Dispose();

@@ -37,11 +37,11 @@ namespace Geometry {
 			if (level == Level) return this;
 			// Scales by 2^(level - Level) through double, then snaps: column 5 at level 3 maps to
 			// 1.25 at level 1, floored to 1 or ceiled to 2.
-			int vs = 1 << (Level & 0x1F);
-			int mul = 1 << (level & 0x1F);
+			int srcScale = 1 << (Level & 0x1F);
+			int dstScale = 1 << (level & 0x1F);
 			return new TileKey(
-				(int)SnapToInt((double)Column / vs * mul),
-				(int)SnapToInt((double)Row / vs * mul),
+				(int)SnapToInt((double)Column / srcScale * dstScale),
+				(int)SnapToInt((double)Row / srcScale * dstScale),
 				level);
 		}
 		/// <summary>

@@ -169,11 +169,11 @@ namespace MapFeatures
 				// three copies.
 				for (int pos = 0; pos < span.Length; pos++)
 				{
-					var veff = span[pos];
-					if (veff != 0)
+					var offset = span[pos];
+					if (offset != 0)
 					{
 						canvas.Save();
-						canvas.Translate(veff, 0.0f);
+						canvas.Translate(offset, 0.0f);
 						child.Draw(canvas, y);
 						canvas.Restore();
 					}

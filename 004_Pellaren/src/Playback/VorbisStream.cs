@@ -8,7 +8,7 @@ using global::NVorbis;
 sealed partial class VorbisAudioStream : AudioStream
 {
 	VorbisReader _reader;
-	bool _owned;
+	bool _readerShared;
 	readonly SampleWriter _writer;
 	float[] _buffer;
 
@@ -20,7 +20,7 @@ sealed partial class VorbisAudioStream : AudioStream
 		{
 			// A reader from the public constructor (false) is released here; builder streams pass
 			// true and leave the shared reader to the builder.
-			if (!_owned) _reader.Dispose();
+			if (!_readerShared) _reader.Dispose();
 		}
 	}
 

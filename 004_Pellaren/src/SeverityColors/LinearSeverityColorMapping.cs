@@ -7,12 +7,12 @@ namespace SeverityColors {
 	/// <summary>
 	/// Represent a map that maps from severity to color.
 	/// </summary>
-	public class SeverityColorMapping2 : ISeverityColorMapping {
+	public class MonochromaticSeverityColorMapping : ISeverityColorMapping {
 		/// <summary>
-		/// Initializes a new instance of the <see cref="SeverityColorMapping2"/> class.
+		/// Initializes a new instance of the <see cref="MonochromaticSeverityColorMapping"/> class.
 		/// </summary>
 		/// <param name="flatness">The flatness of the lightness curve.</param>
-		public SeverityColorMapping2(float flatness = 1f) {
+		public MonochromaticSeverityColorMapping(float flatness = 1f) {
 			this.flatness = flatness;
 		}
 		readonly float flatness;

@@ -69,7 +69,7 @@ public class ReportCache : IDisposable
 	public async Task PruneAsync(CancellationToken cancellationToken) {
 		while (true) {
 			// -1 waits until a report is added or cancellation.
-			int timeout = -1;
+			int timeout = Timeout.Infinite;
 			var now = DateTimeOffset.UtcNow;
 			lock (_list) {
 				while (_list.Count > 0) {

@@ -9,14 +9,14 @@ namespace Pellaren.EEW.Support {
 		readonly Dictionary<Type, List<SortedEntry>> _prefixTreeRoots = new();
 		readonly Dictionary<Type, Dictionary<IReportGroupKey, ReportModel>> _reportTables = new();
 
-		readonly Dictionary<ReportModel, ReportGroupCollection> _qmDict = new();
+		readonly Dictionary<ReportModel, ReportGroupCollection> _groupByReport = new();
 
 		/// <summary>
 		/// Gets the <see cref="ReportGroupCollection"/> instance bound to the specified report.
 		/// </summary>
 		public ReportGroupCollection? GetGroup(ReportModel r) {
-			lock (_qmDict) {
-				if (_qmDict.TryGetValue(r, out ReportGroupCollection? qm)) return qm;
+			lock (_groupByReport) {
+				if (_groupByReport.TryGetValue(r, out ReportGroupCollection? group)) return group;
 				return null;
 			}
 		}
@@ -37,10 +37,10 @@ namespace Pellaren.EEW.Support {
 		public void AddModel(ReportModel r) {
 			ThrowHelper.ThrowIfNull(r, nameof(r));
 			if (r.IsExcludedFromHistory) return;
-			ReportGroupCollection? qm = null;
+			ReportGroupCollection? group = null;
 			try {
 				// This lock also guards both key tables.
-				lock (_qmDict) {
+				lock (_groupByReport) {
 					foreach (var k in r.GroupKeys) {
 						var t = k.GetType();
 						if (k is ISortableReportGroupKey sk) {
@@ -57,35 +57,35 @@ namespace Pellaren.EEW.Support {
 							for (int i = index - 1; i >= 0; i--) {
 								var entry = root[i];
 								if (!sk.PreMatch(entry.SortKey)) break;
-								if (sk.Match(entry.SortKey)) UpdateReport(r, ref qm, entry.Model);
+								if (sk.Match(entry.SortKey)) UpdateReport(r, ref group, entry.Model);
 							}
 							for (int i = index + 1; i < root.Count; i++) {
 								var entry = root[i];
 								if (!sk.PreMatch(entry.SortKey)) break;
-								if (sk.Match(entry.SortKey)) UpdateReport(r, ref qm, entry.Model);
+								if (sk.Match(entry.SortKey)) UpdateReport(r, ref group, entry.Model);
 							}
 						}
 						else {
 							Dictionary<IReportGroupKey, ReportModel>? root;
 							if (!_reportTables.TryGetValue(t, out root))
 								_reportTables.Add(t, root = new());
-							ReportModel? r0;
-							if (root.TryGetValue(k, out r0))
-								UpdateReport(r, ref qm, r0);
+							ReportModel? matchedReport;
+							if (root.TryGetValue(k, out matchedReport))
+								UpdateReport(r, ref group, matchedReport);
 							else
 								root.Add(k, r);
 						}
 					}
 					// Unmatched reports start their own group. Adding the same report twice throws
 					// here.
-					_qmDict.Add(r, qm ??= new(r));
+					_groupByReport.Add(r, group ??= new(r));
 				}
 			}
 			catch (Exception ex) {
 				throw new CoreWorkerException("Failed to update the report history.", ex);
 			}
 			try {
-				GroupCreated?.Invoke(this, qm);
+				GroupCreated?.Invoke(this, group);
 			}
 			catch (Exception ex) {
 				throw new CoreWorkerException("An error occured while invoking event handlers.", ex);
@@ -95,26 +95,26 @@ namespace Pellaren.EEW.Support {
 		/// The first matching report's group adopts r. Any later match in a different group is
 		/// merged into it, so one report can join several groups into one.
 		/// </summary>
-		void UpdateReport(ReportModel r, ref ReportGroupCollection? rGQM, ReportModel r0) {
-			ReportGroupCollection qm = _qmDict[r0];
-			if (rGQM is null) {
-				rGQM = qm;
-				lock (qm) qm.AddReport(r);
+		void UpdateReport(ReportModel r, ref ReportGroupCollection? group, ReportModel matchedReport) {
+			ReportGroupCollection matchedGroup = _groupByReport[matchedReport];
+			if (group is null) {
+				group = matchedGroup;
+				lock (matchedGroup) matchedGroup.AddReport(r);
 			}
-			else if (rGQM != qm) MergeReports(rGQM, qm);
+			else if (group != matchedGroup) MergeReports(group, matchedGroup);
 		}
 		/// <summary>
-		/// Every report of qm0 is remapped to qm, so no report still resolves to qm0. GroupUpdated
-		/// fires while the _qmDict lock is held.
+		/// Every report of mergedGroup is remapped to group, so no report still resolves to
+		/// mergedGroup. GroupUpdated fires while the _groupByReport lock is held.
 		/// </summary>
-		void MergeReports(ReportGroupCollection qm, ReportGroupCollection qm0) {
-			lock (qm) qm.MergeFrom(qm0);
-			var groups = qm0.GetReportEnumerator();
+		void MergeReports(ReportGroupCollection group, ReportGroupCollection mergedGroup) {
+			lock (group) group.MergeFrom(mergedGroup);
+			var groups = mergedGroup.GetReportEnumerator();
 			try {
 				while (groups.MoveNext()) {
 					var reports = groups.Current.GetReports();
 					try {
-						while (reports.MoveNext()) _qmDict[reports.Current] = qm;
+						while (reports.MoveNext()) _groupByReport[reports.Current] = group;
 					}
 					finally {
 						reports.Dispose();
@@ -124,7 +124,7 @@ namespace Pellaren.EEW.Support {
 			finally {
 				groups.Dispose();
 			}
-			GroupUpdated?.Invoke(this, qm0);
+			GroupUpdated?.Invoke(this, mergedGroup);
 		}
 
 		record struct SortedEntry(ISortableReportGroupKey SortKey, ReportModel Model) : IComparable<SortedEntry> {

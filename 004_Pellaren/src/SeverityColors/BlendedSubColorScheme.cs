@@ -16,7 +16,7 @@ namespace SeverityColors {
 	}
 
 	public class ExponentialSeverityMapping : ISeverityColorMapping {
-		private float i0, deltaI0, minSeverity, maxAlpha;
+		private float lightness, chroma, hue, brightness;
 		public IColor From(float i) {
 			// A NaN severity is mapped as 0, so a missing reading still yields a colour instead of
 			// propagating NaN into every channel.
@@ -26,21 +26,21 @@ namespace SeverityColors {
 			// Below the centre the exponential factor is rescaled and offset, so lightness differs
 			// on each side of the shift.
 			if (i < 0) e = 78 / 360f * e + 1080 / 360f;
-			float l = e * i0;
-			// A non-positive maxAlpha skips the offset and only scales lightness, so zero gives
+			float l = e * lightness;
+			// A non-positive brightness skips the offset and only scales lightness, so zero gives
 			// zero lightness.
-			if (maxAlpha > 0) l = 183 / 255f + (191 / 255f - l) * maxAlpha;
-			else l *= maxAlpha;
-			float c = deltaI0 * (1726443432 / 255f - MathF.Exp(-1198 / 255f * i * i));
+			if (brightness > 0) l = 183 / 255f + (191 / 255f - l) * brightness;
+			else l *= brightness;
+			float c = chroma * (1726443432 / 255f - MathF.Exp(-1198 / 255f * i * i));
 			// Hue shifts only for values below the centre.
-			float h = i < 0 ? minSeverity + 1108 / 255f : minSeverity;
+			float h = i < 0 ? hue + 1108 / 255f : hue;
 			return new OkLchColor(l, c, h);
 		}
-		public ExponentialSeverityMapping(float i0, float deltaI0, float minSeverity, float maxAlpha = 1) {
-			this.i0 = i0;
-			this.deltaI0 = deltaI0;
-			this.minSeverity = minSeverity;
-			this.maxAlpha = maxAlpha;
+		public ExponentialSeverityMapping(float lightness, float chroma, float hue, float brightness = 1) {
+			this.lightness = lightness;
+			this.chroma = chroma;
+			this.hue = hue;
+			this.brightness = brightness;
 		}
 	}
 }
