@@ -1,9 +1,0 @@
-using System.Text.Json.Serialization;
-using Pellaren.EEW.CWAOpenData.Model;
-
-namespace Pellaren.EEW.CWAOpenData {
-	[JsonSourceGenerationOptions(Converters = [typeof(NonstandardDateTimeJsonConverter)])]
-	[JsonSerializable(typeof(CWAResult))]
-	internal sealed partial class SerializerContext : JsonSerializerContext {
-	}
-}
