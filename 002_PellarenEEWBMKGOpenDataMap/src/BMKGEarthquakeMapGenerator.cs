@@ -21,12 +21,12 @@ namespace Pellaren.EEW.BMKGOpenData.Map {
 				var level2Group = new GroupElement();
 				var labelElem = new GroupElement();
 				// Sorted by numeric intensity, so stronger entries come later within each group.
-				foreach (var (_, iIntensity, level) in BMKGHelpers.ExtractIntensity(intensity).OrderBy(i => i.Item2.RomanToInteger())) {
+				foreach (var (_, iIntensity, area) in BMKGHelpers.ExtractIntensity(intensity).OrderBy(i => i.High.RomanToInteger())) {
 					var iIntensityOrEmpty = string.IsNullOrEmpty(iIntensity) ? "?" : iIntensity;
 					int? iIntensityInteger = iIntensity.RomanToInteger();
 					// A result of 0 counts as unknown, so colour lookup gets null.
 					if (iIntensityInteger == 0) iIntensityInteger = null;
-					string level2Scope = level;
+					string level2Scope = area;
 					// A district found without a centre adds nothing and skips the regency
 					// fallback below.
 					if (IndonesiaAdminBoundList.Instance.TryGetLevel3Center(level2Scope, out var pos)) {

@@ -18,11 +18,11 @@ namespace Pellaren.EEW.CWAOpenData.Map {
 			var group = new GroupElement();
 			culture = Local.Culture;
 			if (e.Intensity is Intensity intensity) {
-				if (intensity.ShakingAreas is ShakingArea[] shApparents) {
+				if (intensity.ShakingAreas is ShakingArea[] shakingAreas) {
 					var shGroup = new GroupElement();
 					// Only areas marked "observe" contribute. Stations are added weakest intensity
 					// first, with ties ordered by PGA scale value.
-					foreach (var station in shApparents
+					foreach (var station in shakingAreas
 						.Where(area => area.InfoStatus == "observe")
 						.SelectMany(area => area.EqStations)
 						.OrderBy(station => station.SeismicIntensity.KeyIntensity())
@@ -55,8 +55,8 @@ namespace Pellaren.EEW.CWAOpenData.Map {
 					group.Elements.Add(shGroup);
 				}
 			}
-			if (e.EarthquakeInfo is EarthquakeInfo epContainer) {
-				if (epContainer.Epicenter is Epicenter ep) {
+			if (e.EarthquakeInfo is EarthquakeInfo earthquakeInfo) {
+				if (earthquakeInfo.Epicenter is Epicenter ep) {
 					CWAOpenDataUtils.GetCoordinates(ep, out var locLat, out var locLon);
 					group.Elements.Add(new HypocenterElement(new PointF(locLon, locLat)));
 				}

@@ -18,22 +18,22 @@ namespace Pellaren.EEW.CWAOpenData.Map {
 			ctx ??= EmptyMapGeneratorContext.Instance;
 			var group = new GroupElement();
 			culture = Local.Culture;
-			if (e.TsunamiWave is TsunamiWave wvContainer) {
-				if (wvContainer.WarningAreas is WarningArea[] wvApparents) {
+			if (e.TsunamiWave is TsunamiWave tsunamiWave) {
+				if (tsunamiWave.WarningAreas is WarningArea[] warningAreas) {
 					var wvOutline = new MaskedGroupElement(
 						CWATsunamiAreaList.Instance.Outline
 						.Select(GeoJSONMapUtils.ToPolygon)
 					);
 					// Areas are added in order of the forecast height key. Names missing from
 					// CWATsunamiAreaList are skipped without error.
-					foreach (var i in wvApparents.OrderBy(a => CWAOpenDataUtils.KeyTsunamiForecastWaveHeight(a.WaveHeight))) {
-						if (CWATsunamiAreaList.Instance.Areas.TryGetValue(i.AreaName, out var vGeom)) {
+					foreach (var area in warningAreas.OrderBy(a => CWAOpenDataUtils.KeyTsunamiForecastWaveHeight(a.WaveHeight))) {
+						if (CWATsunamiAreaList.Instance.Areas.TryGetValue(area.AreaName, out var geometry)) {
 							// An unrecognised height string gets a transparent border and a stroke
 							// width of 20.
 							wvOutline.Elements.Add(new MultiLineElement(
-								GeoJSONMapUtils.ToMultiLine(vGeom)
+								GeoJSONMapUtils.ToMultiLine(geometry)
 							) {
-								BorderColor = i.WaveHeight switch {
+								BorderColor = area.WaveHeight switch {
 									"大於6公尺" => Color.FromArgb(0, 0, 0),
 									"3至6公尺" => Color.FromArgb(200, 0, 255),
 									"1至3公尺" => Color.FromArgb(255, 40, 0),
@@ -42,7 +42,7 @@ namespace Pellaren.EEW.CWAOpenData.Map {
 									"小於0.3公尺" => Color.FromArgb(80, 220, 150),
 									_ => Color.Transparent,
 								},
-								StrokeWidth = i.WaveHeight switch {
+								StrokeWidth = area.WaveHeight switch {
 									"大於6公尺" => 50,
 									"3至6公尺" => 40,
 									"小於0.3公尺" => 10,
@@ -54,23 +54,23 @@ namespace Pellaren.EEW.CWAOpenData.Map {
 					}
 					group.Elements.Add(new OngoingGroupElement(3f) { Elements = { wvOutline } });
 				}
-				if (wvContainer.TsuStations is TsuStation[] wvListObs) {
-					foreach (var i in wvListObs.OrderByDescending(station => station.StationLatitude)) {
+				if (tsunamiWave.TsuStations is TsuStation[] tsuStations) {
+					foreach (var station in tsuStations.OrderByDescending(station => station.StationLatitude)) {
 						// A station at exactly 0,0 is treated as having no position and is
 						// skipped.
-						if (i.StationLatitude != 0 || i.StationLongitude != 0) {
+						if (station.StationLatitude != 0 || station.StationLongitude != 0) {
 							// An unparsable height is still plotted and coloured, as -1.
-							float height = CWAOpenDataUtils.ToWaveHeight(i.WaveHeight) ?? -1;
+							float height = CWAOpenDataUtils.ToWaveHeight(station.WaveHeight) ?? -1;
 							group.Elements.Add(new TsunamiHeightElement(
-								new PointF(i.StationLongitude, i.StationLatitude),
+								new PointF(station.StationLongitude, station.StationLatitude),
 								height
 							).SetColor(ctx, "TsunamiHeight", height));
 						}
 					}
 				}
 			}
-			if (e.EarthquakeInfo is EarthquakeInfo epContainer) {
-				if (epContainer.Epicenter is Epicenter ep) {
+			if (e.EarthquakeInfo is EarthquakeInfo earthquakeInfo) {
+				if (earthquakeInfo.Epicenter is Epicenter ep) {
 					// Coordinates come out latitude first; PointF takes longitude as X.
 					CWAOpenDataUtils.GetCoordinates(ep, out var locLat, out var locLon);
 					group.Elements.Add(new HypocenterElement(new PointF(locLon, locLat)));

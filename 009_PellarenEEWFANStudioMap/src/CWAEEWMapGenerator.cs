@@ -19,9 +19,8 @@ namespace Pellaren.EEW.FANStudio.Map {
 			culture = Local.TaiwanCulture;
 			// The origin time is read in Local.TimeZone. A DateTime whose Kind disagrees with that
 			// zone makes this conversion throw.
-			var t = TimeZoneInfo.ConvertTimeToUtc(e.ShockTime, Local.TimeZone);
 			// The reported depth is passed through with no fallback, and no ReportTime is set.
-			r.Elements.Add(new WaveCircleElement(new PointF(e.Longitude, e.Latitude), t, e.Depth));
+			r.Elements.Add(new WaveCircleElement(new PointF(e.Longitude, e.Latitude), TimeZoneInfo.ConvertTimeToUtc(e.ShockTime, Local.TimeZone), e.Depth));
 			OngoingGroupElement o = new OngoingGroupElement();
 			o.Elements.Add(new HypocenterElement(new PointF(e.Longitude, e.Latitude)));
 			r.Elements.Add(o);

@@ -10,10 +10,10 @@ namespace Pellaren.EEW.GeoNet
 		/// <summary>
 		/// Returns one Unicode Roman numeral character for 1 to 12, digits otherwise.
 		/// </summary>
-		public static string ToRomanNumeral(int f, CultureInfo i) {
-			if (f < 1 || f > 12) return f.ToString(i);
+		public static string ToRomanNumeral(int value, CultureInfo culture) {
+			if (value < 1 || value > 12) return value.ToString(culture);
 			// Roman numerals One to Twelve are consecutive from U+2160, so 3 gives U+2162.
-			return ((char)(0x2160 + f - 1)).ToString();
+			return ((char)(0x2160 + value - 1)).ToString();
 		}
 	}
 }

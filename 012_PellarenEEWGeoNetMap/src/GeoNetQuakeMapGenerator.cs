@@ -13,32 +13,32 @@ namespace Pellaren.EEW.GeoNet.Map {
 	/// </summary>
 	public class GeoNetQuakeMapGenerator : IContextedGenerator<Feature<GeoNetQuake>, IMapGeneratorContext, MapElement> {
 		/// <inheritdoc/>
-		public MapElement Generate(Feature<GeoNetQuake> e, IMapGeneratorContext? f, ref CultureInfo? g) {
+		public MapElement Generate(Feature<GeoNetQuake> e, IMapGeneratorContext? context, ref CultureInfo? culture) {
 			Pellaren.Common.Compat.ThrowHelper.ThrowIfNull(e, nameof(e));
-			return Generate(e.Geometry as Point, ref g);
+			return Generate(e.Geometry as Point, ref culture);
 		}
 
 		/// <summary>
 		/// The culture is always set to invariant, even when no marker is added. A geometry that is
 		/// not a Point yields an empty group rather than an error.
 		/// </summary>
-		internal static MapElement Generate(Point? e, ref CultureInfo? f) {
-			f = CultureInfo.InvariantCulture;
-			var group_md = new GroupElement();
-			if (e != null) {
+		internal static MapElement Generate(Point? point, ref CultureInfo? culture) {
+			culture = CultureInfo.InvariantCulture;
+			var group = new GroupElement();
+			if (point != null) {
 				// Longitude goes to X and latitude to Y, narrowed from double to float.
-				group_md.Elements.Add(new HypocenterElement(new PointF((float)e.Coordinates.Longitude, (float)e.Coordinates.Latitude)));
+				group.Elements.Add(new HypocenterElement(new PointF((float)point.Coordinates.Longitude, (float)point.Coordinates.Latitude)));
 			}
-			return group_md;
+			return group;
 		}
 	}
 
 	public class GeoNetQuakeHistoryMapGenerator : IContextedGenerator<Feature<GeoNetQuakeHistory>, IMapGeneratorContext, MapElement> {
 		/// <inheritdoc/>
-		public MapElement Generate(Feature<GeoNetQuakeHistory> e, IMapGeneratorContext? f, ref CultureInfo? g) {
+		public MapElement Generate(Feature<GeoNetQuakeHistory> e, IMapGeneratorContext? context, ref CultureInfo? culture) {
 			Pellaren.Common.Compat.ThrowHelper.ThrowIfNull(e, nameof(e));
 			// History features share the quake logic, so both draw the same epicentre marker.
-			return GeoNetQuakeMapGenerator.Generate(e.Geometry as Point, ref g);
+			return GeoNetQuakeMapGenerator.Generate(e.Geometry as Point, ref culture);
 		}
 	}
 }

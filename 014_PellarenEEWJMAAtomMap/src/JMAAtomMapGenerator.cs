@@ -18,16 +18,16 @@ namespace Pellaren.EEW.JMAAtom.Map {
 	/// </summary>
 	public sealed class JMAAtomMapGenerator : IContextedGenerator<JMAReport, IMapGeneratorContext, MapElement> {
 		/// <inheritdoc/>
-		public MapElement Generate(JMAReport e, IMapGeneratorContext c, ref CultureInfo i) {
+		public MapElement Generate(JMAReport e, IMapGeneratorContext context, ref CultureInfo culture) {
 			ThrowIfNull(e, "e");
 			// A null context falls back to the shared empty context, so later member access does
 			// not need null checks.
-			c ??= EmptyMapGeneratorContext.Instance;
+			context ??= EmptyMapGeneratorContext.Instance;
 			var g = new GroupElement();
 			// The output culture is set to the local culture whatever the caller passed.
-			i = Local.Culture;
-			if (e.Body is Pellaren.EEW.JMAAtom.Model.Seismology.Body b) GenerateSeismologyView(e, c, g, b);
-			else if (e.Body is Pellaren.EEW.JMAAtom.Model.Volcanology.Body v) GenerateVolcanologyView(g, c, v);
+			culture = Local.Culture;
+			if (e.Body is Pellaren.EEW.JMAAtom.Model.Seismology.Body b) GenerateSeismologyView(e, context, g, b);
+			else if (e.Body is Pellaren.EEW.JMAAtom.Model.Volcanology.Body v) GenerateVolcanologyView(g, context, v);
 			return g;
 		}
 		static void GenerateSeismologyView(
@@ -58,7 +58,7 @@ namespace Pellaren.EEW.JMAAtom.Map {
 				GenerateEarthquakeView(g, e);
 			}
 		}
-		static void GenerateTsunamiForecastView(GroupElement i, TsunamiDetail d) {
+		static void GenerateTsunamiForecastView(GroupElement parent, TsunamiDetail d) {
 			var outline = new MaskedGroupElement(
 				JMAAreaTsunamiList.Instance.Outline.Select(e => e.ToPolygon())
 			);
@@ -96,9 +96,9 @@ namespace Pellaren.EEW.JMAAtom.Map {
 			// as one layer after every area line has been added.
 			var o = new OngoingGroupElement(3);
 			o.Elements.Add(outline);
-			i.Elements.Add(o);
+			parent.Elements.Add(o);
 		}
-		static void GenerateTsunamiObservationView(GroupElement m, IMapGeneratorContext c, TsunamiDetail d) {
+		static void GenerateTsunamiObservationView(GroupElement parent, IMapGeneratorContext c, TsunamiDetail d) {
 			// Stations are ordered northernmost first so southern markers are added later and
 			// overlap northern ones; stations absent from the point list sort as latitude 0 and
 			// are then skipped.
@@ -110,27 +110,27 @@ namespace Pellaren.EEW.JMAAtom.Map {
 						string[]? conditions = s.Condition?.Split('　');
 						// Height stays -1 when neither a measured height nor the "微弱" condition is
 						// present, and 0 marks a weak wave; both values still reach SetColor.
-						float e = -1;
+						float height = -1;
 						if (s.TsunamiHeight != null) {
-							e = s.TsunamiHeight.Value;
+							height = s.TsunamiHeight.Value;
 						}
 						else if (conditions != null && conditions.Contains("微弱")) {
-							e = 0f;
+							height = 0f;
 						}
 						// Point coordinates are stored in minutes, so dividing by 60 yields
 						// degrees; for example 2130 becomes 35.5.
-						m.Elements.Add(new TsunamiHeightElement(new PointF(point.Longitude / 60, point.Latitude / 60), e) {
+						parent.Elements.Add(new TsunamiHeightElement(new PointF(point.Longitude / 60, point.Latitude / 60), height) {
 							IsRising = s.TsunamiHeight?.Condition == "上昇中",
 							IsOutOfRange = s.TsunamiHeight?.Description?.EndsWith("以上", StringComparison.Ordinal) == true,
 							IsMissing = conditions?.Contains("欠測") == true,
-						}.SetColor(c, "TsunamiHeight", e));
+						}.SetColor(c, "TsunamiHeight", height));
 					}
 				}
 			}
 		}
-		static void GenerateIntensityView(GroupElement m, IMapGeneratorContext c, IntensityDetail d) {
-			var airframe = new GroupElement();
-			var prop = new GroupElement();
+		static void GenerateIntensityView(GroupElement parent, IMapGeneratorContext c, IntensityDetail d) {
+			var areaGroup = new GroupElement();
+			var labelGroup = new GroupElement();
 			// Areas and stations are sorted ascending, so stronger shaking is added last and is
 			// drawn on top.
 			IntensityArea[] areas = d.Prefs
@@ -147,7 +147,7 @@ namespace Pellaren.EEW.JMAAtom.Map {
 			foreach (var station in stations) {
 				hasStations = true;
 				if (JMASeisStationList.Instance.TryGet(station.Code, out var st)) {
-					prop.Elements.Add(new LabeledPointElement(new PointF(st.Longitude, st.Latitude), JMAMessageUtils.ToShortDisplayShindo(station.Intensity) ?? "?").SetColor(c, "Intensity:JMA", station.Intensity));
+					labelGroup.Elements.Add(new LabeledPointElement(new PointF(st.Longitude, st.Latitude), JMAMessageUtils.ToShortDisplayShindo(station.Intensity) ?? "?").SetColor(c, "Intensity:JMA", station.Intensity));
 				}
 			}
 			// Area polygons and area labels are drawn only when the report lists no stations at
@@ -156,24 +156,24 @@ namespace Pellaren.EEW.JMAAtom.Map {
 				foreach (var area in areas) {
 					if (JMAAreaForecastList.Instance.Areas.TryGetValue(area.Code, out var geometry)) {
 						{
-							airframe.Elements.Add(new MultiPolygonElement(geometry.ToMultiPolygon()) {
+							areaGroup.Elements.Add(new MultiPolygonElement(geometry.ToMultiPolygon()) {
 								HasLabel = true,
 							}.SetColor(c, "Intensity:JMA", area.MaxInt, ColorMask.Alpha));
 						}
 					}
 					if (JMASeisStationList.Instance.Areas.TryGetValue(area.Code, out var p)) {
-						prop.Elements.Add(new LabeledPointElement(new PointF(p.Longitude, p.Latitude), JMAMessageUtils.ToShortDisplayShindo(area.MaxInt) ?? "?") {
+						labelGroup.Elements.Add(new LabeledPointElement(new PointF(p.Longitude, p.Latitude), JMAMessageUtils.ToShortDisplayShindo(area.MaxInt) ?? "?") {
 							IsAreaLabel = true,
 						}.SetColor(c, "Intensity:JMA", area.MaxInt));
 					}
 				}
 			}
-			m.Elements.Add(airframe);
-			m.Elements.Add(prop);
+			parent.Elements.Add(areaGroup);
+			parent.Elements.Add(labelGroup);
 		}
-		static void GenerateLongIntensityView(GroupElement m, IMapGeneratorContext c, IntensityDetail d) {
-			var airframe = new GroupElement();
-			var prop = new GroupElement();
+		static void GenerateLongIntensityView(GroupElement parent, IMapGeneratorContext c, IntensityDetail d) {
+			var areaGroup = new GroupElement();
+			var labelGroup = new GroupElement();
 			IntensityArea[] areas = d.Prefs
 				.SelectMany(p => p.Areas)
 				.OrderBy(a => a.MaxLgInt)
@@ -192,43 +192,43 @@ namespace Pellaren.EEW.JMAAtom.Map {
 					// Continuous color keys on the Sva value, while discrete color keys on the
 					// long-period class.
 					if (c.UseContinuousColor) {
-						prop.Elements.Add(new LabeledPointElement(new PointF(st.Longitude, st.Latitude), station.LgInt).SetColor(c, "Sva", station.Sva!.Value));
+						labelGroup.Elements.Add(new LabeledPointElement(new PointF(st.Longitude, st.Latitude), station.LgInt).SetColor(c, "Sva", station.Sva!.Value));
 					}
 					else {
-						prop.Elements.Add(new LabeledPointElement(new PointF(st.Longitude, st.Latitude), station.LgInt).SetColor(c, "Intensity:JMALPGM", station.LgInt));
+						labelGroup.Elements.Add(new LabeledPointElement(new PointF(st.Longitude, st.Latitude), station.LgInt).SetColor(c, "Intensity:JMALPGM", station.LgInt));
 					}
 				}
 			}
 			if (!hasStations) {
 				foreach (var area in areas) {
 					if (JMAAreaForecastList.Instance.Areas.TryGetValue(area.Code, out var geometry)) {
-						airframe.Elements.Add(new MultiPolygonElement(geometry.ToMultiPolygon()) {
+						areaGroup.Elements.Add(new MultiPolygonElement(geometry.ToMultiPolygon()) {
 							HasLabel = true,
 						}.SetColor(c, "Intensity:JMALPGM", area.MaxLgInt, ColorMask.Alpha));
 					}
 					if (JMASeisStationList.Instance.Areas.TryGetValue(area.Code, out var p)) {
-						prop.Elements.Add(new LabeledPointElement(new PointF(p.Longitude, p.Latitude), area.MaxLgInt) {
+						labelGroup.Elements.Add(new LabeledPointElement(new PointF(p.Longitude, p.Latitude), area.MaxLgInt) {
 							IsAreaLabel = true,
 						}.SetColor(c, "Intensity:JMALPGM", area.MaxLgInt));
 					}
 				}
 			}
-			m.Elements.Add(airframe);
-			m.Elements.Add(prop);
+			parent.Elements.Add(areaGroup);
+			parent.Elements.Add(labelGroup);
 		}
-		static void GenerateEarthquakeView(GroupElement i, Earthquake e) {
+		static void GenerateEarthquakeView(GroupElement parent, Earthquake e) {
 			if (e.Hypocenter is not Hypocenter h) return;
 			foreach (var coord in h.Area.Coordinates) {
 				// Degree-minute coordinates get a larger, thinner marker than other coordinate
 				// types.
 				bool isDegMin = coord.Type == "震源位置（度分）";
-				i.Elements.Add(new HypocenterElement(new PointF((float)coord.Longitude, (float)coord.Latitude)) {
+				parent.Elements.Add(new HypocenterElement(new PointF((float)coord.Longitude, (float)coord.Latitude)) {
 					Size = isDegMin ? 20 : 16,
 					Width = isDegMin ? 3 : 6,
 				});
 			}
 		}
-		static void GenerateVolcanologyView(GroupElement GroupElement, IMapGeneratorContext c, Pellaren.EEW.JMAAtom.Model.Volcanology.Body b) {
+		static void GenerateVolcanologyView(GroupElement parent, IMapGeneratorContext c, Pellaren.EEW.JMAAtom.Model.Volcanology.Body b) {
 			if (b.AshInfos is AshInfos a) {
 				int count = a.Items.Count;
 				// Reports are ordered newest end time first and count counts down, so the latest
@@ -248,7 +248,7 @@ namespace Pellaren.EEW.JMAAtom.Map {
 								_ => 1,
 							};
 							var color = ColorSpaceUtils.OkLchToSrgb(192, 0.75f * ashScale, 0.125f * ashScale, ashHue * 360 + 30);
-							GroupElement.Elements.Add(new MultiPolygonElement(vp.Polygons.Select(polygon => new[]{
+							parent.Elements.Add(new MultiPolygonElement(vp.Polygons.Select(polygon => new[]{
 								polygon.Coordinates.Select(coord => new PointF((float)coord.Longitude, (float)coord.Latitude))
 							})) { 
 								BorderColor = color,
@@ -278,7 +278,7 @@ namespace Pellaren.EEW.JMAAtom.Map {
 									FillColor = color,
 								});
 							}
-							GroupElement.Elements.Add(g);
+							parent.Elements.Add(g);
 						}
 					}
 				}

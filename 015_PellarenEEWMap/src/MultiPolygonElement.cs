@@ -9,37 +9,37 @@ namespace Pellaren.EEW.Map {
 	/// Equality is MapElement's, on MaxScale alone: the polygons and colours take no part.
 	/// </summary>
 	public class MultiPolygonElement : MapElement {
-		readonly IEnumerable<IEnumerable<IEnumerable<PointF>>> at;
-		public MultiPolygonElement(IEnumerable<IEnumerable<IEnumerable<PointF>>> v) {
+		readonly IEnumerable<IEnumerable<IEnumerable<PointF>>> _polygons;
+		public MultiPolygonElement(IEnumerable<IEnumerable<IEnumerable<PointF>>> polygons) {
 			// Kept as given, not copied.
-			at = v;
+			_polygons = polygons;
 		}
-		public IEnumerable<IEnumerable<IEnumerable<PointF>>> Polygons { get => at; }
-		Color au = Color.Transparent;
-		public Color FillColor { get => au; set => au = value; }
-		Color av = Color.White;
-		public Color BorderColor { get => av; set => av = value; }
-		bool aw = false;
-		public bool HasLabel { get => aw; set => aw = value; }
-		float ax = 2;
-		public float StrokeWidth { get => ax; set => ax = value; }
+		public IEnumerable<IEnumerable<IEnumerable<PointF>>> Polygons { get => _polygons; }
+		Color _fillColor = Color.Transparent;
+		public Color FillColor { get => _fillColor; set => _fillColor = value; }
+		Color _borderColor = Color.White;
+		public Color BorderColor { get => _borderColor; set => _borderColor = value; }
+		bool _hasLabel = false;
+		public bool HasLabel { get => _hasLabel; set => _hasLabel = value; }
+		float _strokeWidth = 2;
+		public float StrokeWidth { get => _strokeWidth; set => _strokeWidth = value; }
 
 		private protected override void SetColorInternal(
-			IMapGeneratorContext c, ReportPT t, IConvertible v, ColorMask m
+			IMapGeneratorContext context, ReportPT property, IConvertible value, ColorMask mask
 			) {
 			// Fill colour is computed even for a border-only mask, since the border scheme derives
 			// its colour from it.
-			Colors.IColor rfc = c.ColorScheme.From(t, v);
-			if ((m & ColorMask.Fill) != 0) FillColor = rfc.ToSrgb();
-			if ((m & ColorMask.Border) != 0) BorderColor = c.BorderColorScheme.From(t, v, rfc).ToSrgb();
+			Colors.IColor color = context.ColorScheme.From(property, value);
+			if ((mask & ColorMask.Fill) != 0) FillColor = color.ToSrgb();
+			if ((mask & ColorMask.Border) != 0) BorderColor = context.BorderColorScheme.From(property, value, color).ToSrgb();
 		}
 
 		private protected override void SetColorInternal(
-			IMapGeneratorContext c, IEnumerable<(ReportPT, IConvertible)> v, ColorMask m
+			IMapGeneratorContext context, IEnumerable<(ReportPT, IConvertible)> values, ColorMask mask
 			) {
-			Colors.IColor rfc = c.ColorScheme.From(v);
-			if ((m & ColorMask.Fill) != 0) FillColor = rfc.ToSrgb();
-			if ((m & ColorMask.Border) != 0) BorderColor = c.BorderColorScheme.From(v, rfc).ToSrgb();
+			Colors.IColor color = context.ColorScheme.From(values);
+			if ((mask & ColorMask.Fill) != 0) FillColor = color.ToSrgb();
+			if ((mask & ColorMask.Border) != 0) BorderColor = context.BorderColorScheme.From(values, color).ToSrgb();
 		}
 	}
 }

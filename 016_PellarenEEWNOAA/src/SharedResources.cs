@@ -10,10 +10,10 @@ namespace Pellaren.EEW.NOAA;
 /// </summary>
 public static class SharedResources {
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public static string SourceName([NotNull] ref CultureInfo? e) {
+	public static string SourceName([NotNull] ref CultureInfo? culture) {
 		// The culture is passed by ref and the parameter is marked NotNull, so callers can rely on
 		// it being set once this returns.
-		using var rm = new LocalizedResource(LocalText.GetCategoryPrefix<EEW.NOAA.SourceFactory>(), ref e);
+		using var rm = new LocalizedResource(LocalText.GetCategoryPrefix<EEW.NOAA.SourceFactory>(), ref culture);
 		return rm.RootMessageStringSet.GetStringRequired("SourceName");
 	}
 }

@@ -17,11 +17,11 @@ public class NowQuakeCENCIntDataRVMGenerator : IContextedGenerator<Model.WsData,
 		using (var lr = new LocalizedResource("", ref engineCulture)) {
 			var resRoot = lr.RootMessageStringSet;
 
-			string location = CENCHelpers.ExtractLocationAffixes(e.Hypocenter, out var p, engineCulture);
+			string location = CENCHelpers.ExtractLocationAffixes(e.Hypocenter, out var affix, engineCulture);
 			ReportViewModel vm = new() {
 				Title = resRoot.GetStringRequired("Title"),
 				Source = resRoot.GetStringRequired("AuthorityName"),
-				Predicate = p,
+				Predicate = affix,
 				Time = new(e.HappenTime, Local.TimeZoneOffset),
 				TimeZone = Local.TimeZone,
 			};

@@ -16,14 +16,14 @@ namespace Pellaren.EEW.NowQuakeCENCInt.TTS {
 
 			var sb = new StringBuilder();
 			sb.AppendLine(stringSet.GetStringRequired("Title"));
-			var location = CENC.CENCHelpers.ExtractLocationAffixes(e.Hypocenter, out var depthType, culture);
+			var location = CENC.CENCHelpers.ExtractLocationAffixes(e.Hypocenter, out var affix, culture);
 			// Prefer a name in the local culture, then the location parsed from the report, and
 			// finally an invariant-culture name.
 			if (!context.NameLocation(e.Latitude, e.Longitude, Local.Culture, ref culture, out var loc)) {
 				if (location is not null) loc = location;
 				else context.NameLocation(e.Latitude, e.Longitude, CultureInfo.InvariantCulture, ref culture, out loc);
 			}
-			sb.AppendFormat(culture, stringSet.GetStringRequired("Headline"), e.HappenTime, loc, e.Magnitude, depthType ?? stringSet.GetStringRequired("DefaultType"));
+			sb.AppendFormat(culture, stringSet.GetStringRequired("Headline"), e.HappenTime, loc, e.Magnitude, affix ?? stringSet.GetStringRequired("DefaultType"));
 			if (e.Depth is float depth) {
 				sb.AppendFormat(culture, stringSet.GetStringOrDefault("HeadlineDepth", ""), e.Depth);
 			}
@@ -37,36 +37,36 @@ namespace Pellaren.EEW.NowQuakeCENCInt.TTS {
 		}
 
 		private static void GenerateFromStations(StringBuilder sb, CultureInfo culture, IMessageStringSet res, IReadOnlyCollection<Station> stations) {
-			int c = 0;
+			int spokenAreaCount = 0;
 			var itemFormat = res.GetStringRequired("Intensity");
 			// Sorting before Distinct keeps each area's highest-intensity station, because
 			// Distinct keeps the first occurrence. GroupBy keeps the order in which keys first
 			// appear, so the groups come out in descending intensity.
-			var g = ExtractStationAreas(stations, culture, res)
+			var intensityGroups = ExtractStationAreas(stations, culture, res)
 				.OrderByDescending(p => p.intensity)
 				.Distinct(AreaEqualityComparer.Instance)
 				.GroupBy(p => (int)Math.Round(p.intensity));
-			foreach (var area in g) {
-				// c counts the areas spoken so far. A whole group is always added, so the total
-				// can go past 10 before the loop stops.
-				if (c >= 10) break;
+			foreach (var area in intensityGroups) {
+				// spokenAreaCount counts the areas spoken so far. A whole group is always added, so
+				// the total can go past 10 before the loop stops.
+				if (spokenAreaCount >= 10) break;
 				// The first group is spoken whatever its level. Later groups are spoken only while
 				// their rounded intensity is above 1.
-				if (c == 0) {
+				if (spokenAreaCount == 0) {
 					sb.Append(res.GetStringRequired("IntensityIntro"));
 					var max = string.Format(culture, res.GetStringRequired("Maximum"), itemFormat);
 					sb.AppendLine(string.Format(culture, res.GetStringRequired("IntensityArea"), max, area.Key, string.Join(
 						res.GetStringRequired("MediumItemSeparator"),
 						area.Select(p => p.area)
 					)));
-					c += area.Count();
+					spokenAreaCount += area.Count();
 				}
 				else if (area.Key > 1) {
 					sb.AppendLine(string.Format(culture, res.GetStringRequired("IntensityArea"), itemFormat, area.Key, string.Join(
 						res.GetStringRequired("MediumItemSeparator"),
 						area.Select(p => p.area)
 					)));
-					c += area.Count();
+					spokenAreaCount += area.Count();
 				}
 				else break;
 			}

@@ -16,8 +16,8 @@ namespace Pellaren.EEW.QuakeML.Map
             // was passed in.
             culture = CultureInfo.InvariantCulture;
             // A null or empty origin list yields an empty group rather than an error.
-            if (e.origin?.Length > 0) foreach (var i in e.origin)
-                group.Elements.Add(new HypocenterElement(new PointF((float)i.longitude.value, (float)i.latitude.value)));
+            if (e.origin?.Length > 0) foreach (var origin in e.origin)
+                group.Elements.Add(new HypocenterElement(new PointF((float)origin.longitude.value, (float)origin.latitude.value)));
             return group;
         }
     }

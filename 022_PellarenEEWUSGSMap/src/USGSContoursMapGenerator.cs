@@ -8,7 +8,7 @@ using System.Globalization;
 namespace Pellaren.EEW.USGS.Map;
 
 /// <summary>
-/// A generator genrating <see cref="MapElement"/>s from USGS ShakeMap contours.
+/// A generator generating <see cref="MapElement"/>s from USGS ShakeMap contours.
 /// </summary>
 public sealed class USGSContoursMapGenerator :
 	IContextedGenerator<USGSContours, IMapGeneratorContext, MapElement>
@@ -22,17 +22,17 @@ public sealed class USGSContoursMapGenerator :
 		context ??= EmptyMapGeneratorContext.Instance;
 		var root = new GroupElement();
 		// Contour lines are kept in their own inner group under the root.
-		var ge = new GroupElement();
+		var contourGroup = new GroupElement();
 		foreach (var feature in e.Features)
 		{
 			var p = feature.Properties;
-			ge.Elements.Add(new MultiLineElement(GeoJSONMapUtils.ToMultiLine(feature.Geometry))
+			contourGroup.Elements.Add(new MultiLineElement(GeoJSONMapUtils.ToMultiLine(feature.Geometry))
 			{
 				StrokeWidth = p.Weight,
 			}
 				.SetColor(context, USGSHelpers.GetPropertyType(USGSHelpers.GetOrInferName(e))!, USGSHelpers.ExtractPropertyValue(p)!));
 		}
-		root.Elements.Add(ge);
+		root.Elements.Add(contourGroup);
 		var md = e.Metadata;
 		// The hypocenter is added after the contour group, so it sits above the contour lines
 		// within the root group.
