@@ -10,11 +10,11 @@ namespace Pellaren.EEW.Wolfx.Map {
 	/// 中国地震信息网预警地图生成器。
 	/// </summary>
 	public sealed class CENCEEWMapGenerator : IContextedGenerator<CENCEEW, IMapGeneratorContext, MapElement> {
-		public MapElement Generate(CENCEEW e, IMapGeneratorContext f, ref CultureInfo g) {
+		public MapElement Generate(CENCEEW e, IMapGeneratorContext context, ref CultureInfo culture) {
 			ThrowHelper.ThrowIfNull(e, nameof(e));
 			GroupElement r = [];
 
-			g = Local.Culture;
+			culture = Local.Culture;
 			// Feed times are local clock times; both are converted to UTC before the wave circle
 			// uses them.
 			var origin = TimeZoneInfo.ConvertTimeToUtc(e.OriginTime, Local.TimeZone);

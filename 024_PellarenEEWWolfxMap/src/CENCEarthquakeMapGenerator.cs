@@ -13,11 +13,11 @@ namespace Pellaren.EEW.Wolfx.Map {
 		/// The culture is always set, even when no marker is produced; an empty group is returned
 		/// if either coordinate fails to parse.
 		/// </summary>
-		public MapElement Generate(CENCEarthquake e, IMapGeneratorContext f, ref CultureInfo g) {
+		public MapElement Generate(CENCEarthquake e, IMapGeneratorContext context, ref CultureInfo culture) {
 			ThrowHelper.ThrowIfNull(e, nameof(e));
 			GroupElement r = [];
 
-			g = Local.Culture;
+			culture = Local.Culture;
 			// Coordinates arrive as text and are parsed with the invariant culture, so "30.5"
 			// parses regardless of the current locale.
 			if (

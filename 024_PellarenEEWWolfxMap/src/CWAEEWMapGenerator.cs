@@ -10,11 +10,11 @@ namespace Pellaren.EEW.Wolfx.Map {
 	/// 台湾交通部中央气象署预警地图生成器。
 	/// </summary>
 	public sealed class CWAEEWMapGenerator : IContextedGenerator<CWAEEW, IMapGeneratorContext, MapElement> {
-		public MapElement Generate(CWAEEW e, IMapGeneratorContext f, ref CultureInfo g) {
+		public MapElement Generate(CWAEEW e, IMapGeneratorContext context, ref CultureInfo culture) {
 			ThrowHelper.ThrowIfNull(e, nameof(e));
 			GroupElement r = [];
 
-			g = Local.TaiwanCulture;
+			culture = Local.TaiwanCulture;
 			// A cancellation yields an empty group, clearing any circle or marker from earlier
 			// reports; the culture is still set first.
 			if (e.IsCancellation) return r;

@@ -10,11 +10,11 @@ namespace Pellaren.EEW.Wolfx.Map {
 	/// 福建省地震局预警地图生成器。
 	/// </summary>
 	public sealed class FujianEEWMapGenerator : IContextedGenerator<FujianEEW, IMapGeneratorContext, MapElement> {
-		public MapElement Generate(FujianEEW e, IMapGeneratorContext f, ref CultureInfo g) {
+		public MapElement Generate(FujianEEW e, IMapGeneratorContext context, ref CultureInfo culture) {
 			ThrowHelper.ThrowIfNull(e, nameof(e));
 			GroupElement r = [];
 
-			g = Local.Culture;
+			culture = Local.Culture;
 			// Times are converted from local clock time to UTC before the wave circle uses them.
 			var origin = TimeZoneInfo.ConvertTimeToUtc(e.OriginTime, Local.TimeZone);
 			var rept = TimeZoneInfo.ConvertTimeToUtc(e.ReportTime, Local.TimeZone);

@@ -17,33 +17,33 @@ namespace Pellaren.EEW.Wolfx.Map {
 	/// 日本气象厅预警地图生成器。
 	/// </summary>
 	public sealed class JMAEEWMapGenerator : IContextedGenerator<JMAEEW, IMapGeneratorContext, MapElement> {
-		public MapElement Generate(JMAEEW e, IMapGeneratorContext f, ref CultureInfo g) {
+		public MapElement Generate(JMAEEW e, IMapGeneratorContext context, ref CultureInfo culture) {
 			ThrowHelper.ThrowIfNull(e, nameof(e));
 			// A null context becomes the empty context, so the colour lookups below never receive
 			// null.
-			f ??= EmptyMapGeneratorContext.Instance;
+			context ??= EmptyMapGeneratorContext.Instance;
 			GroupElement r = [];
 
-			g = Local.JapanCulture;
+			culture = Local.JapanCulture;
 			// Only normal and final reports draw anything; any other status returns an empty
 			// group.
 			if (e.Status is JMAEEWStatus.Normal or JMAEEWStatus.Final) {
-				using (var at = AreaEpicenter(g)) {
+				using (var at = AreaEpicenter(culture)) {
 					GroupElement ar = [], si = [];
 					// Sorting by intensity adds stronger areas later, so they are drawn over
 					// weaker ones.
-					foreach (var i in e.ForecastAreas.OrderBy((i) => i.Intensity1)) {
-						var v = i.Intensity1 ?? "?";
+					foreach (var i in e.ForecastAreas.OrderBy((i) => i.MaxIntensity)) {
+						var v = i.MaxIntensity ?? "?";
 						// Codes missing from the area list or station list are skipped for that
 						// layer only.
 						if (JMAAreaForecastList.Instance.Areas.TryGetValue(i.Code, out var area))
 							ar.Elements.Add(new MultiPolygonElement(area.ToMultiPolygon()) {
 								HasLabel = true
-							}.SetColor(f, "Intensity:JMA", v, ColorMask.Area));
+							}.SetColor(context, "Intensity:JMA", v, ColorMask.Area));
 						if (JMASeisStationList.Instance.Areas.TryGetValue(i.Code, out var stn)) {
 							si.Elements.Add(new LabeledPointElement(new PointF(stn.Longitude, stn.Latitude), v.ToShortDisplayShindo() ?? "") {
 								IsAreaLabel = true
-							}.SetColor(f, "Intensity:JMA", v, ColorMask.All));
+							}.SetColor(context, "Intensity:JMA", v, ColorMask.All));
 						}
 					}
 					var origin = TimeZoneInfo.ConvertTimeToUtc(e.OriginTime, Local.JapanTimeZone);

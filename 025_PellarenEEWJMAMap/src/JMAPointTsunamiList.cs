@@ -32,8 +32,8 @@ namespace Pellaren.EEW.JMA.Map {
 			reader.ReadLine();
 			while (reader.ReadLine() is string line) {
 				if (line.Length == 0) continue;
-				var f = line.Split(',');
-				points[f[0]] = new(float.Parse(f[1], CultureInfo.InvariantCulture), float.Parse(f[2], CultureInfo.InvariantCulture));
+				var fields = line.Split(',');
+				points[fields[0]] = new(float.Parse(fields[1], CultureInfo.InvariantCulture), float.Parse(fields[2], CultureInfo.InvariantCulture));
 			}
 			Points = points;
 		}

@@ -13,27 +13,27 @@ namespace Pellaren.EEW.NOAA.TTS {
 			context ??= EmptyTTSMessageGeneratorContext.Instance;
 			using var res = new LocalizedResource("", ref culture);
 			var ts = res.RootMessageStringSet;
-			var tbs = e.TWCBulletin;
-			var ps = tbs.preliminarySeismicInformation;
-			var title = ts.GetStringSetRequired("Title").GetString(tbs.WMOID.Value) ?? tbs.bulletinName.Trim();
+			var bulletin = e.TWCBulletin;
+			var seismicInfo = bulletin.preliminarySeismicInformation;
+			var title = ts.GetStringSetRequired("Title").GetString(bulletin.WMOID.Value) ?? bulletin.bulletinName.Trim();
 
 			var sb = new StringBuilder();
 			sb.AppendLine(title);
 			// As in the report, the feed's first region name stands in when the context cannot
 			// name the epicentre.
-			if (!context.NameLocation(ps.lat, ps.@long, Local.Culture, ref culture, out var loc)) loc = ps.locationName[0];
-			if (DateTimeOffset.TryParse(Utils.FixBadDateTimeFormat(ps.originTime), CultureInfo.InvariantCulture, DateTimeStyles.None, out var ot)) {
-				sb.AppendFormat(culture, ts.GetStringRequired("Headline"), ot.UtcDateTime, loc, ps.magnitude.Value);
+			if (!context.NameLocation(seismicInfo.lat, seismicInfo.@long, Local.Culture, ref culture, out var loc)) loc = seismicInfo.locationName[0];
+			if (DateTimeOffset.TryParse(Utils.FixBadDateTimeFormat(seismicInfo.originTime), CultureInfo.InvariantCulture, DateTimeStyles.None, out var ot)) {
+				sb.AppendFormat(culture, ts.GetStringRequired("Headline"), ot.UtcDateTime, loc, seismicInfo.magnitude.Value);
 			}
 			else {
-				sb.AppendFormat(culture, ts.GetStringRequired("HeadlineNoTime"), loc, ps.magnitude.Value);
+				sb.AppendFormat(culture, ts.GetStringRequired("HeadlineNoTime"), loc, seismicInfo.magnitude.Value);
 			}
 			sb.AppendLine();
 
 			// Segments with a threat are spoken from the most severe, each with its zones or, without
 			// zones, its region. Without any, the bulletin's category (picked as in the report) says
 			// why.
-			var alerts = tbs.bulletinAreas
+			var alerts = bulletin.bulletinAreas
 				.Where(s => Utils.GetTsunamiWarningSeverity(s.segmentCategory) > 0)
 				.OrderByDescending(s => Utils.GetTsunamiWarningSeverity(s.segmentCategory))
 				.ToList();
@@ -46,7 +46,7 @@ namespace Pellaren.EEW.NOAA.TTS {
 				sb.AppendLine(string.Format(culture, ts.GetStringRequired("Segment"), categories.GetString(seg.segmentCategory) ?? seg.segmentCategory, areas?.TrimEnd('.')));
 			}
 			if (alerts.Count == 0) {
-				var cat = tbs.bulletinAreas.OrderByDescending(s => Utils.GetTsunamiWarningSeverity(s.segmentCategory)).FirstOrDefault()?.segmentCategory ?? "Cancellation";
+				var cat = bulletin.bulletinAreas.OrderByDescending(s => Utils.GetTsunamiWarningSeverity(s.segmentCategory)).FirstOrDefault()?.segmentCategory ?? "Cancellation";
 				sb.AppendLine(ts.GetStringSetRequired("NoAlert").GetStringOrDefault(cat, ""));
 			}
 			return new TTSEntry(culture, title, sb.ToString(), alerts.Count > 0 ? 0 : 1, alerts.Count > 0 ? "tsunami" : "eq_d");

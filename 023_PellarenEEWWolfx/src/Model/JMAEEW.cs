@@ -152,7 +152,7 @@ namespace Pellaren.EEW.Wolfx.Model {
 	/// An area of the forecast (EBI): its JMA area code (緊急地震速報／地方予報区, three digits) and
 	/// the highest intensity forecast there, null when unknown.
 	/// </summary>
-	public sealed record class JMAEEWForecastArea(string Code, string? Intensity1);
+	public sealed record class JMAEEWForecastArea(string Code, string? MaxIntensity);
 
 	/// <summary>
 	/// The kind of telegram (電文種別).
