@@ -64,7 +64,7 @@ namespace Geometry {
 				// share one value, and all of them are removed.
 				for (int i = _buffer.Count - 1; i >= 0; i--) {
 					var slot = _buffer[i];
-					if (slot.Index.Wrapped() != value.Source || !ReferenceEquals(slot.Value, value)) continue;
+					if (!ReferenceEquals(slot.Value, value)) continue;
 					OnTileRemoved(slot);
 					_buffer.RemoveAt(i);
 				}

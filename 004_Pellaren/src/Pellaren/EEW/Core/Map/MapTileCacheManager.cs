@@ -75,7 +75,7 @@ namespace Pellaren.EEW.Core.Map {
 			lock (m_activeTiles) {
 				for (int i = m_activeTiles.Count - 1; i >= 0; i--) {
 					var tile = m_activeTiles[i];
-					if (tile.Index.Normalized() != bitmapHolder.Index || !ReferenceEquals(tile.BitmapHolder, bitmapHolder)) continue;
+					if (!ReferenceEquals(tile.BitmapHolder, bitmapHolder)) continue;
 					OnTileDestroyed(tile);
 					m_activeTiles.RemoveAt(i);
 				}
